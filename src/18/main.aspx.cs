@@ -1,0 +1,53 @@
+using System;
+using System.ComponentModel;
+using System.Data.OleDb;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace solneren.admin2006
+{
+	/// <summary>
+	/// main 的摘要说明。
+	/// </summary>
+	public class menu : System.Web.UI.Page
+	{
+	
+	
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+
+			if(Request.Cookies["admin_user"]==null)
+			Response.Redirect("./login.aspx");
+			else
+			{
+				string val_admin=Request.Cookies["admin_user"].Value;
+				if(check_lei.check_admin(val_admin)==false)
+				Response.Redirect("./login.aspx");
+			}
+		}
+		#region Web Form Designer generated code
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,121 @@
+namespace solneren
+{
+    using System;
+    using System.Data;
+    using System.Data.OleDb;
+    using System.Web;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.HtmlControls;
+    using System.Web.Security;
+
+    public class lei_34 : System.Web.UI.UserControl
+    {
+        protected System.Web.UI.WebControls.Repeater Repeater1;
+        protected System.Web.UI.WebControls.PlaceHolder PlaceHolder1;
+
+        private void Page_Load(object sender, System.EventArgs e)
+        {
+            PlaceHolder1.Controls.Clear();
+            PlaceHolder1.Controls.Add(LoadControl("search.ascx"));
+
+            OleDbConnection myconn=db2.CreateConnection();
+            myconn.Open();
+            string mycommand;
+            mycommand="select * from veg_tab where veg_lei=? and veg_name like ? ";
+            OleDbDataAdapter mydataAdapter=new OleDbDataAdapter(mycommand,myconn);
+            mydataAdapter.SelectCommand.Parameters.AddWithValue("@veg_lei",Request.QueryString["lei"].ToString());
+            mydataAdapter.SelectCommand.Parameters.AddWithValue("@veg_name","%"+Request.QueryString["search_str"].ToString()+"%");
+            DataSet myDataset=new DataSet();
+            mydataAdapter.Fill(myDataset,"rong");
+            if(myDataset.Tables["rong"].Rows.Count==0)
+            {
+                Response.Write("<script language='javascript'>alert('您要查找的内容“没有找到”');history.back()</script>");
+                myconn.Close();
+                Response.End();
+            }
+            Repeater1.DataSource=myDataset.Tables["rong"].DefaultView;
+            Repeater1.DataBind();
+            myconn.Close();
+        }
+
+        public string temp_fun1(string temp_str,int temp_len)
+        {
+            Byte[] temp_bytes;
+                temp_bytes=System.Text.Encoding.Default.GetBytes(temp_str);
+            int index=temp_bytes.Length;
+            if(index>temp_len)
+                temp_str=temp_str.Substring(0,Convert.ToInt32(temp_len/2-1));
+            return temp_str;
+        }
+
+        #region Web 窗体设计器生成的代码
+        override protected void OnInit(EventArgs e)
+        {
+            //
+            // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+            //
+            InitializeComponent();
+            base.OnInit(e);
+        }
+		
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要使用代码编辑器修改
+        /// 此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {    
+            this.Repeater1.ItemDataBound += new System.Web.UI.WebControls.RepeaterItemEventHandler(this.Repeater1_ItemDataBound);
+            this.Load += new System.EventHandler(this.Page_Load);
+
+        }
+        #endregion
+
+  private int i;
+  private void Repeater1_ItemDataBound(Object sender,RepeaterItemEventArgs e)
+    {
+        if(i==0)
+            i++;
+        else 
+        {
+            if (i%4== 0)
+                ((System.Web.UI.WebControls.RepeaterItem)e.Item).Controls.Add(new LiteralControl("</tr><tr><td colspan='4'>&nbsp;</td></tr><tr>"));
+            i++;
+        }
+    } 
+
+    public string lei_fun(string tab_id,string store_names)
+    {
+        string temp_str="";
+        if(Request.Cookies["store_name"] != null && Request.Cookies["store_name"].Value != "no")
+        {
+
+            if(store_names.IndexOf(Request.Cookies["store_name"].Value,0)<0)
+                temp_str="无";
+            else
+                temp_str="<input type='text' maxlength='2'  onMouseOver='this.select()'  name='num"+tab_id+"' style='WIDTH: 16px; HEIGHT: 18px' >";
+        }
+        else
+                temp_str="<input type='text' maxlength='2'  onMouseOver='this.select()'  name='num"+tab_id+"' style='WIDTH: 16px; HEIGHT: 18px' >";
+
+        return temp_str;
+    }
+
+    public string lei_fun2(string tab_id,string store_names)
+    {
+        string temp_str="";
+        if(Request.Cookies["store_name"] != null && Request.Cookies["store_name"].Value != "no")
+        {
+            if(store_names.IndexOf(Request.Cookies["store_name"].Value,0)<0)
+                temp_str="99999";
+            else
+                temp_str=tab_id;
+        }
+        else
+            temp_str=tab_id;
+
+        return temp_str;
+    }
+
+    }
+}
