@@ -6,7 +6,6 @@ namespace solneren.admin2006
 	using System.Data.OleDb;
     using System.Drawing.Printing;
 	using System.Data;
-	using myCommon;
 	using System.Web.Security;
 
 

@@ -5,7 +5,6 @@ namespace solneren.admin2006
 	using System.Data.OleDb;
 	using System.Data;
 	using System.Collections;
-	using myCommon;
 
 	public class store_menu : System.Web.UI.Page
 	{

@@ -60,7 +60,7 @@ namespace solneren
                 DropDownList1.DataSource = array_c;
                 DropDownList1.DataBind();
                 //加载地址
-                mycmd = "select * from add_tab where add_city<>add_road and i_class<>null and i_class<>'' and add_city=?";//带条件筛选
+                mycmd = "select * from add_tab where add_city<>add_road and i_class is not null and i_class<>'' and add_city=?";//带条件筛选
                 System.Data.OleDb.OleDbDataAdapter myDataadapter3 = new System.Data.OleDb.OleDbDataAdapter(mycmd, myConnection);
                 myDataadapter3.SelectCommand.Parameters.AddWithValue("@add_city", mydataTable.Rows[0].ItemArray[11].ToString());
                 myDataadapter3.Fill(myDataset, "rong1");
@@ -97,7 +97,7 @@ namespace solneren
         {
             OleDbConnection myConnection = db2.CreateConnection();
             myConnection.Open();
-            string mycmd = "select * from add_tab where add_city<>add_road and i_class<>'' and i_class<>null and add_city=?";//带条件筛选
+            string mycmd = "select * from add_tab where add_city<>add_road and i_class<>'' and i_class is not null and add_city=?";//带条件筛选
             System.Data.OleDb.OleDbDataAdapter myDataadapter3 = new System.Data.OleDb.OleDbDataAdapter(mycmd, myConnection);
             myDataadapter3.SelectCommand.Parameters.AddWithValue("@add_city", this.DropDownList1.SelectedItem.Text);
             DataSet myDataset = new DataSet();

@@ -30,7 +30,7 @@ namespace solneren.admin2006
 			Label3.Text=DateTime.Now.ToLongDateString().ToString();
 			OleDbConnection conn=db.CreateConnection();
 			conn.Open();
-			OleDbCommand mycome=new OleDbCommand("Select gongao From set_all ",conn);
+			OleDbCommand mycome=new OleDbCommand("Select gonggao From set_all ",conn);
 			Label4.Text=mycome.ExecuteScalar().ToString();
 			conn.Close();
 

@@ -120,7 +120,7 @@ namespace solneren.admin2006
 				add_city=Request.QueryString["add_city"];
 
 
-				if(delete_id!=null && add_city!=null && solneren.admin2006.isIdNum.IsID(delete_id))
+				if(delete_id!=null && add_city!=null && isIdNum.IsID(delete_id))
 				{
 					OleDbConnection conn;
 					conn=db.CreateConnection();
@@ -142,7 +142,7 @@ namespace solneren.admin2006
 					{
 						objReader.Close();
 
-						cmdStr="select id as rong from add_tab where i_class<>null and i_class<>'' and i_class<>'已有分店' and id<>"+delete_id+" and add_city in(select add_city from add_tab where id="+delete_id+")";
+						cmdStr="select id as rong from add_tab where i_class is not null and i_class<>'' and i_class<>'已有分店' and id<>"+delete_id+" and add_city in(select add_city from add_tab where id="+delete_id+")";
 						OleDbCommand cmd2=new OleDbCommand(cmdStr,conn);
 						OleDbDataReader objReader1;
 						objReader1=cmd2.ExecuteReader();
@@ -177,7 +177,7 @@ namespace solneren.admin2006
 				ToPage=Request.QueryString["ToPage"];
 				if(ToPage==null)
 					ToPage="1";
-				if(!(solneren.admin2006.isIdNum.IsID(ToPage)))
+				if(!(isIdNum.IsID(ToPage)))
 					ToPage="1";
 				
 				

@@ -147,7 +147,7 @@ namespace solneren.admin2006
 
 		private void Button1_Click(object sender, System.EventArgs e)
 		{
-			if(solneren.admin2006.isIdNum.IsID(TextBox1.Text) && solneren.admin2006.isIdNum.IsID(TextBox2.Text))
+			if(isIdNum.IsID(TextBox1.Text) && isIdNum.IsID(TextBox2.Text))
 			{
 
 				OleDbConnection myConnection;
