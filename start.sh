@@ -7,9 +7,9 @@ cd "$(dirname "$0")"
 PORT=${PORT:-8080}
 SITE_ROOT=${SITE_ROOT:-web}
 
-if [ ! -f web/bin/solneren.dll ] || [ -n "$(find src stubs solneren.csproj -newer web/bin/solneren.dll -print -quit)" ]; then
-  dotnet build solneren.csproj -nologo -v q
-fi
+# 同时启动的几份网站只编译一次.
+flock src bash -c '[ -f web/bin/solneren.dll ] && [ -z "$(find src stubs solneren.csproj -newer web/bin/solneren.dll -print -quit)" ] ||
+  dotnet build solneren.csproj -nologo -v q'
 if [ ! -d "$SITE_ROOT" ]; then
   mkdir -p "$SITE_ROOT"
   cp -r web/. "$SITE_ROOT"
