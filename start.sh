@@ -17,7 +17,7 @@ if [ ! -d "$SITE_ROOT" ]; then
 fi
 ROOT=$(realpath "$SITE_ROOT")
 mkdir -p "$ROOT/database"
-for f in solneren.aspx base_tab.aspx; do
+for f in solneren.aspx base_tab.aspx back.aspx; do
   [ -f "$ROOT/database/$f" ] || sqlite3 "$ROOT/database/$f" < "$ROOT/App_Data/schema.sql"
 done
 

@@ -18,7 +18,7 @@ namespace solneren
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if(Request.Cookies["GuestBookAdmin"] == null) Response.Cookies["GuestBookAdmin"].Value = "no";
+			if(Request.Cookies["GuestBookAdmin"] == null) { Response.Cookies["GuestBookAdmin"].Value = "no"; Request.Cookies.Add(Response.Cookies["GuestBookAdmin"]); }
 			if(Request.Cookies["GuestBookAdmin"].Value != "yes")
 			{
 				Response.Write("<script>alert('对不起，您没有权限！');history.back();</script>");

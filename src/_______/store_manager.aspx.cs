@@ -229,7 +229,6 @@ namespace solneren.admin2006
 	
 		private void DataGrid1_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
 		{
-			TextBox tb1=(TextBox)e.Item.FindControl("TextBox1");
 			if (e.Item.ItemType== ListItemType.Item || e.Item.ItemType== ListItemType.EditItem || e.Item.ItemType== ListItemType.AlternatingItem || e.Item.ItemType== ListItemType.SelectedItem)
 			{ 
 				TableCell tc=e.Item.Cells[e.Item.Cells.Count-1];

@@ -114,8 +114,6 @@ namespace solneren.admin2006
         /// <param name="e">当前的 EventArg</param>
         private void DataGrid1_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
         {
-            TextBox tb = (TextBox)e.Item.FindControl("TextBox1");//查找编辑模板中定义的新内容
-            DropDownList drop = (DropDownList)e.Item.FindControl("DropDownList1");//查找编辑模板中定义的新内容
             if ((e.Item.ItemType == ListItemType.Item) || (e.Item.ItemType == ListItemType.AlternatingItem) || (e.Item.ItemType == ListItemType.SelectedItem) || (e.Item.ItemType == ListItemType.EditItem))
             {
 

@@ -51,7 +51,7 @@ namespace solneren
 				tPage="1";
 				Bind_rptList(Convert.ToInt32(tPage));
 			}
-			if(Request.Cookies["GuestBookAdmin"]==null) Response.Cookies["GuestBookAdmin"].Value="no";
+			if(Request.Cookies["GuestBookAdmin"]==null) { Response.Cookies["GuestBookAdmin"].Value="no"; Request.Cookies.Add(Response.Cookies["GuestBookAdmin"]); }
 			if(Request.Cookies["GuestBookAdmin"].Value=="yes")
 			{
 				hlkLogin.Text="退出管理";
@@ -210,7 +210,7 @@ namespace solneren
 
 		public string ShowContent(bool IsHidden,string Content)
 		{
-			if(Request.Cookies["GuestBookAdmin"]==null) Response.Cookies["GuestBookAdmin"].Value="no";
+			if(Request.Cookies["GuestBookAdmin"]==null) { Response.Cookies["GuestBookAdmin"].Value="no"; Request.Cookies.Add(Response.Cookies["GuestBookAdmin"]); }
 			if(IsHidden && Request.Cookies["GuestBookAdmin"].Value!="yes")
 				return "<font color=red>给管理员的悄悄话....</font>";
 			else

@@ -229,8 +229,6 @@ namespace solneren.admin2006
 
 		private void DataGrid1_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
 		{
-			TextBox fl=(TextBox)e.Item.FindControl("TextBox3");
-			TextBox sl=(TextBox)e.Item.FindControl("TextBox4");
 			if (e.Item.ItemType==ListItemType.Item || e.Item.ItemType==ListItemType.AlternatingItem || e.Item.ItemType==ListItemType.SelectedItem ||e.Item.ItemType==ListItemType.EditItem)
 				{
 				//绑定删除确认框

@@ -22,7 +22,7 @@ namespace solneren
 			// 在此处放置用户代码以初始化页面
 			if (Request.QueryString["id"] == null)
 			{
-				if (Request.QueryString["action"] == null)
+				if (Request.QueryString["action"] != "ly")
 				{
 					PlaceHolder1.Controls.Clear();
 					PlaceHolder1.Controls.Add(LoadControl("news_index.ascx"));

@@ -21,6 +21,12 @@ namespace solneren
 		}
 
 		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			InitializeComponent();
+			base.OnInit(e);
+		}
+
 		private void InitializeComponent()
 		{    
 			this.Load += new System.EventHandler(this.Page_Load);

@@ -20,7 +20,7 @@ namespace solneren
 		{
 						//权限验证
 				if(Request.Cookies["GuestBookAdmin"]==null)
-					Response.Cookies["GuestBookAdmin"].Value="no";
+					{ Response.Cookies["GuestBookAdmin"].Value="no"; Request.Cookies.Add(Response.Cookies["GuestBookAdmin"]); }
 				if(Request.Cookies["GuestBookAdmin"].Value!="yes")
 				{
                     Response.Write("<script>alert('对不起，您没有权限！');history.back();</script>");

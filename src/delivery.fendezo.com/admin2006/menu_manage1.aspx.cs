@@ -27,6 +27,7 @@ namespace solneren.admin2006
 				DataSet ds=new DataSet();
 				myCommand1.Fill(ds);
 				ds.Tables[0].DefaultView.Sort="veg_name";
+				ViewState["sort"]="veg_name";
 				DataGrid1.DataSource=ds.Tables [0].DefaultView;
 				DataGrid1.DataBind();
 				myConnection.Close();
@@ -74,6 +75,7 @@ namespace solneren.admin2006
 			DataSet ds=new DataSet();
 			myCommand1.Fill(ds);
 			ds.Tables[0].DefaultView.Sort=e.SortExpression.ToString();
+			ViewState["sort"]=e.SortExpression.ToString();
 			DataGrid1.DataSource=ds.Tables [0].DefaultView;
 			DataGrid1.DataBind();
 			myConnection.Close();
@@ -81,6 +83,7 @@ namespace solneren.admin2006
 		private void DataGrid1_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{		
 			DataGrid1.CurrentPageIndex = e.NewPageIndex;
+			DataGrid1_CancelCommand(source,null);
 		}
 
 		private void DataGrid1_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
@@ -92,6 +95,7 @@ namespace solneren.admin2006
 			OleDbDataAdapter myCommand1=new OleDbDataAdapter(sq,myConnection);
 			DataSet ds=new DataSet();
 			myCommand1.Fill(ds);
+			ds.Tables[0].DefaultView.Sort=(string)ViewState["sort"];
 			DataGrid1.DataSource=ds.Tables [0].DefaultView;
 			DataGrid1.DataBind();
 			myConnection.Close();
@@ -122,6 +126,7 @@ namespace solneren.admin2006
 			OleDbDataAdapter myCommand1=new  OleDbDataAdapter(sq1,myConnection);
 			DataSet ds=new DataSet();
 			myCommand1.Fill(ds);
+			ds.Tables[0].DefaultView.Sort=(string)ViewState["sort"];
 			DataGrid1.DataSource=ds.Tables [0].DefaultView;
 			DataGrid1.DataBind();
 			myConnection.Close();
@@ -136,6 +141,7 @@ namespace solneren.admin2006
 			OleDbDataAdapter myCommand1=new OleDbDataAdapter(sq,myConnection);
 			DataSet ds=new DataSet();
 			myCommand1.Fill(ds);
+			ds.Tables[0].DefaultView.Sort=(string)ViewState["sort"];
 			DataGrid1.DataSource=ds.Tables [0].DefaultView;
 			DataGrid1.DataBind();
 			myConnection.Close();
@@ -159,6 +165,7 @@ namespace solneren.admin2006
 			OleDbDataAdapter myCommand1=new OleDbDataAdapter(sq1,myConnection);
 			DataSet ds=new DataSet();
 			myCommand1.Fill(ds);
+			ds.Tables[0].DefaultView.Sort=(string)ViewState["sort"];
 			DataGrid1.DataSource=ds.Tables [0].DefaultView;
 			DataGrid1.DataBind();
 			myConnection.Close();

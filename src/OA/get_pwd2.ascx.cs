@@ -1,0 +1,72 @@
+namespace solneren
+{
+	using System;
+	using System.Data;
+	using System.Data.OleDb;
+	using System.Web;
+	using System.Web.Security;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+	/// <summary>
+	///		get_pwd2 的摘要说明：找回密码第二步，核对会员的电话后重新设置密码。
+	///	</summary>
+	public class get_pwd2 : System.Web.UI.UserControl
+	{
+		protected System.Web.UI.WebControls.Label Label1;
+		protected System.Web.UI.WebControls.TextBox TextBox1;
+		protected System.Web.UI.WebControls.TextBox TextBox2;
+		protected System.Web.UI.WebControls.TextBox TextBox3;
+		protected System.Web.UI.WebControls.Button Button1;
+
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			Label1.Text=Request.QueryString["user_name"];
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			InitializeComponent();
+			base.OnInit(e);
+		}
+
+		private void InitializeComponent()
+		{
+			this.Button1.Click += new System.EventHandler(this.Button1_Click);
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+
+		private void Button1_Click(object sender, System.EventArgs e)
+		{
+			if(TextBox1.Text==""||TextBox2.Text=="")
+			{
+				Response.Write("<script language='javascript'>alert('请填写完整!!');history.back();</script>");
+				Response.End();
+			}
+			if(TextBox2.Text.IndexOf("'")>=0)
+			{
+				Response.Write("<script language='javascript'>alert('输入的内容含有非法字符，“单引号”');history.back();</script>");
+				Response.End();
+			}
+			if(TextBox2.Text!=TextBox3.Text)
+			{
+				Response.Write("<script language='javascript'>alert('两次输入的新密码不一致！');history.back();</script>");
+				Response.End();
+			}
+			OleDbConnection objConnection=db2.CreateConnection();
+			objConnection.Open();
+			OleDbCommand cmd=new OleDbCommand("update users_tab set userpwd=? where username=? and u_tel=?",objConnection);
+			cmd.Parameters.AddWithValue("@userpwd",FormsAuthentication.HashPasswordForStoringInConfigFile(TextBox2.Text,"md5"));
+			cmd.Parameters.AddWithValue("@username",Label1.Text);
+			cmd.Parameters.AddWithValue("@u_tel",TextBox1.Text);
+			int n=cmd.ExecuteNonQuery();
+			objConnection.Close();
+			if(n==0)
+				Response.Write("<script language='javascript'>alert('用户名或电话错误!');history.back();</script>");
+			else
+				Response.Write("<script language='javascript'>alert('密码已重新设置，请用新密码登陆！');location.href='./index.aspx';</script>");
+		}
+	}
+}

@@ -1,0 +1,130 @@
+using System.Text.RegularExpressions;
+
+namespace solneren.Tests;
+
+// Issue 9: the back office's dishes, news, settings, statistics and database backup, as a new admin uses them.
+public class ContentTests : IClassFixture<Site>
+{
+    readonly Site site;
+    public ContentTests(Site site) { this.site = site; }
+
+    [Fact]
+    public void DishOfEachCategoryIsAddedEditedSearchedAndDeleted()
+    {
+        var admin = AdminLoginTests.Login(site);
+        var visitor = site.Browser();
+        var menus = new Dictionary<string, string> { ["kuaican"] = "index.aspx", ["taocan"] = "index.aspx", ["xiaochao"] = "index.aspx?action=veg", ["yinliao"] = "index.aspx?action=drink" };
+        foreach (var (lei, menu) in menus)
+        {
+            admin.Get("admin2006/kuaican_add.aspx?lei=" + lei);
+            admin.Click("Button1", new() { ["TextBox1"] = "菜" + lei, ["TextBox2"] = "12", ["TextBox4"] = "好吃" });
+            Assert.Contains("添加已完成", admin.Html);
+            string id = site.Sql($"select id from veg_tab where veg_name='菜{lei}'");
+            admin.Get("admin2006/veg_edit.aspx?id=" + id);
+            admin.Click("Button2", new() { ["TextBox1"] = "新" + lei, ["TextBox2"] = "15" });
+            Assert.Contains("已修改完成", admin.Html);
+            Assert.Contains("新" + lei, admin.Get($"admin2006/menu_manage.aspx?lei={lei}&search_str=" + Uri.EscapeDataString("新" + lei)));
+            Assert.DoesNotContain("新" + lei, admin.Get($"admin2006/menu_manage.aspx?lei={lei}&search_str=none"));
+            Assert.Contains("新" + lei, visitor.Get(menu));
+            admin.Get($"admin2006/menu_manage.aspx?lei={lei}&delete_id={id}");
+            Assert.DoesNotContain("新" + lei, visitor.Get(menu));
+        }
+    }
+
+    [Fact]
+    public void NewsAndGuideArticlesArePublishedEditedAndDeleted()
+    {
+        var admin = AdminLoginTests.Login(site);
+        var visitor = site.Browser();
+        foreach (var (lei, page) in new[] { ("news", "news.aspx"), ("zn", "orderzn.aspx") })
+        {
+            admin.Get("admin2006/news_add.aspx?lei=" + lei);
+            admin.Click("Button1", new() { ["TextBox1"] = "标题" + lei, ["TextBox2"] = "小编", ["FreeTextBox1"] = "<p>正文</p>" });
+            Assert.Contains("添加完成", admin.Html);
+            Assert.Contains("标题" + lei, visitor.Get(page));
+            string id = site.Sql($"select id from news_tab where news_name='标题{lei}'");
+            admin.Get("admin2006/news_edit.aspx?id=" + id);
+            admin.Click("Button1", new() { ["TextBox1"] = "改过" + lei });
+            Assert.Contains("修改完成", admin.Html);
+            Assert.Contains("改过" + lei, admin.Get($"admin2006/news_manage.aspx?lei={lei}&search_str=" + Uri.EscapeDataString("改过")));
+            Assert.Contains("改过" + lei, visitor.Get(page));
+            admin.Get($"admin2006/news_manage.aspx?lei={lei}&delete_id={id}");
+            Assert.DoesNotContain("改过" + lei, visitor.Get(page));
+        }
+    }
+
+    [Fact]
+    public void EachSettingsPageSavesAndThePublicPagesShowIt()
+    {
+        var admin = AdminLoginTests.Login(site);
+        var visitor = site.Browser();
+        admin.Get("admin2006/set_all.aspx");
+        admin.Click("Button1", new() { ["TextBox1"] = "好味订餐", ["TextBox7"] = "8888-1234" });
+        Assert.Contains("修改完成", admin.Html);
+        visitor.Get("index.aspx");
+        Assert.Contains("好味订餐", visitor.Html);
+        Assert.Contains("8888-1234", visitor.Html);
+
+        admin.Get("admin2006/bulletin.aspx");
+        admin.Click("Button1", new() { ["TextBox1"] = "通知", ["TextBox2"] = "今天休息" });
+        Assert.Contains("今天休息", admin.Get("admin2006/top.aspx"));
+
+        foreach (var (page, box, shown) in new[] { ("com_profile", "FreeTextBox1", "about.aspx"), ("contact_us", "FreeTextBox2", "about.aspx?lei=about"), ("tiao", "FreeTextBox2", "tiao.aspx") })
+        {
+            admin.Get($"admin2006/{page}.aspx");
+            admin.Click("Button1", new() { [box] = $"<b>{page}文字</b>" });
+            Assert.Contains("修改完成", admin.Html);
+            Assert.Contains($"<b>{page}文字</b>", visitor.Get(shown));
+        }
+
+        admin.Get("admin2006/centToMoney.aspx");
+        admin.Click("Button1", new() { ["TextBox1"] = "300", ["TextBox2"] = "7" });
+        Assert.Contains("修改完成", admin.Html);
+        visitor.Get("index.aspx");
+        string login = Regex.Match(visitor.Html, "name=\"([^\"]*ImageButton1)\"").Groups[1].Value, prefix = login[..^"ImageButton1".Length];
+        visitor.Post(new() { [prefix + "TextBox1"] = "member", [prefix + "TextBox2"] = "123456", [login + ".x"] = "1", [login + ".y"] = "1" });
+        visitor.Get("user_index.aspx?action=buy_card");
+        Assert.Matches("每 <span[^>]*>300</span> 积分兑换 <span[^>]*>7</span> 餐币", visitor.Html);
+    }
+
+    [Fact]
+    public void StatisticsShowTheMonthsTotalAndTheChartIsAJpeg()
+    {
+        int year = DateTime.Now.Year;
+        site.Sql("insert into add_tab (add_city,add_road,i_class) values ('北京','北京','已有分店'); insert into store_tab (qr_name) values ('一店');" +
+            $"insert into order_tab (userid,veg_name,veg_price,ord_state,shop_id,ord_time) values ('member','快餐',30,3,'一店','{year}-03-05 12:00:00'),('member','快餐',12,3,'一店','{year}-03-20 12:00:00'),('member','快餐',99,1,'一店','{year}-03-21 12:00:00');");
+        var admin = AdminLoginTests.Login(site);
+        admin.Get("admin2006/statistics1.aspx");
+        admin.PostBack("DropDownList2", fields: new() { ["DropDownList2"] = "一店" });
+        Assert.Equal("42", site.Sql($"select month3 from statistics_tab where year_str='{year}' and store_name='一店'"));
+        string chart = Regex.Match(admin.Html, "src='(\\./statistics_for_store\\.aspx[^']*)'").Groups[1].Value;
+        admin.Get("admin2006/" + chart);
+        Assert.Equal("image/jpeg", admin.Response.Content.Headers.ContentType.MediaType);
+        Assert.Equal(new byte[] { 0xFF, 0xD8 }, admin.Response.Content.ReadAsByteArrayAsync().Result[..2]);
+    }
+
+    [Fact]
+    public void BackupIsRestoredAndTheChangeIsGone()
+    {
+        var admin = AdminLoginTests.Login(site);
+        admin.Get("admin2006/database.aspx?action=base");
+        Assert.Contains("完成", admin.Html);
+        string name = site.Sql("select base_name from base_tab order by id desc limit 1", "base_tab.aspx");
+        Assert.Contains(name, admin.Html);
+        site.Sql("insert into news_tab (news_name,news_lei) values ('备份后','新闻');");
+        admin.Get("admin2006/database.aspx?action=upbase&up_name=" + name);
+        Assert.Contains("数据库还原成功", admin.Html);
+        Assert.Equal("0", site.Sql("select count(*) from news_tab where news_name='备份后'"));
+        string id = site.Sql("select id from base_tab order by id desc limit 1", "base_tab.aspx");
+        admin.Get($"admin2006/database.aspx?delete_id={id}&delete_name={name}");
+        Assert.False(File.Exists(Path.Combine(site.Root, "database", name)));
+    }
+
+    [Fact]
+    public void OneClickRestoreBringsBackTheShippedDatabase()
+    {
+        site.Sql("update set_all set web_name='改过的网站' where id=1;");
+        site.Browser().Get("admin2006/back.aspx?back=solneren");
+        Assert.Equal("索伦订餐", site.Sql("select web_name from set_all"));
+    }
+}

@@ -1,0 +1,193 @@
+using System.Text.RegularExpressions;
+
+namespace solneren.Tests;
+
+public class StoresTests : IClassFixture<Site>
+{
+    readonly Site site;
+    public StoresTests(Site site) { this.site = site; }
+
+    // An admin with the store list emptied and one store added through stores.aspx.
+    Browser AdminWithStore(string name)
+    {
+        site.Sql("delete from store_tab;");
+        var admin = AdminLoginTests.Login(site);
+        AddStore(admin, name);
+        Assert.Contains("添加完成", admin.Html);
+        return admin;
+    }
+
+    static void AddStore(Browser admin, string name)
+    {
+        admin.Get("admin2006/stores.aspx");
+        admin.Click("Button2", new() { ["TextBox1"] = name });
+    }
+
+    // The grid row (or repeater row) that holds the text.
+    static string Row(string html, string text) =>
+        Regex.Matches(html, "<tr[^>]*>.*?</tr>", RegexOptions.Singleline).First(m => m.Value.Contains(text)).Value;
+
+    // The __doPostBack target of the link with the given text in the row that holds rowText.
+    static string Link(string html, string rowText, string link) =>
+        Regex.Match(Row(html, rowText), "__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">" + link + "<").Groups[1].Value;
+
+    static string[] Inputs(string html, string rowText, string type = "text") =>
+        Regex.Matches(Row(html, rowText), "<input[^>]*name=\"([^\"]+)\"[^>]*type=\"" + type + "\"|<input[^>]*type=\"" + type + "\"[^>]*name=\"([^\"]+)\"")
+            .Select(m => m.Groups[1].Value + m.Groups[2].Value).ToArray();
+
+    [Fact]
+    public void StoreIsAddedAndTheSixthIsRefused()
+    {
+        var admin = AdminWithStore("一号店");
+        foreach (var name in new[] { "二号店", "三号店", "四号店", "五号店" }) AddStore(admin, name);
+        Assert.Contains("五号店", admin.Html);
+        AddStore(admin, "六号店");
+        Assert.Contains("分店数量以达到上限", admin.Html);
+        Assert.Equal("5", site.Sql("select count(*) from store_tab;"));
+    }
+
+    [Fact]
+    public void CityAndRoadsAreAddedAndAssignedToTheStore()
+    {
+        var admin = AdminWithStore("湖滨店");
+        admin.Get("admin2006/area.aspx");
+        admin.Click("Button2", new() { ["TextBox2"] = "厦门" });
+        admin.PostBack("DropDownList1", fields: new() { ["DropDownList1"] = "厦门" });
+        admin.Click("Button1", new() { ["TextBox1"] = "湖滨路" });
+        Assert.Contains("已添加地区", admin.Html);
+        admin.Click("Button1", new() { ["TextBox1"] = "中山路" });
+        Assert.Contains("湖滨路", admin.Html);
+
+        admin.Get("admin2006/stores.aspx");
+        admin.PostBack("DropDownList2", fields: new() { ["DropDownList2"] = "厦门" });
+        admin.Click("Button1", new() { [Inputs(admin.Html, "湖滨路", "checkbox")[0]] = "on", ["DropDownList1"] = "湖滨店" });
+        Assert.Contains("湖滨店", Row(admin.Html, "湖滨路"));
+        Assert.DoesNotContain("湖滨店", Row(admin.Html, "中山路"));
+        Assert.Equal("已有分店", site.Sql("select i_class from add_tab where add_city='厦门' and add_road='厦门';"));
+    }
+
+    [Fact]
+    public void RoadAndCityAreDeleted()
+    {
+        var admin = AdminLoginTests.Login(site);
+        admin.Get("admin2006/area.aspx");
+        admin.Click("Button2", new() { ["TextBox2"] = "泉州" });
+        admin.PostBack("DropDownList1", fields: new() { ["DropDownList1"] = "泉州" });
+        admin.Click("Button1", new() { ["TextBox1"] = "东街" });
+        string road = site.Sql("select id from add_tab where add_road='东街';"), city = site.Sql("select id from add_tab where add_road='泉州';");
+        Assert.Contains($"gogo3('{road}','泉州','", admin.Html);
+        admin.Get($"admin2006/area.aspx?delete_id={road}&add_city=泉州&where_str=泉州&ToPage=1");
+        Assert.DoesNotContain("东街", admin.Html);
+        admin.Get($"admin2006/area.aspx?delete_id={city}&add_city=泉州&where_str=所有城市&ToPage=1");
+        Assert.Equal("", site.Sql("select id from add_tab where add_city='泉州';"));
+    }
+
+    [Fact]
+    public void StoreMenuIsTicked()
+    {
+        site.Sql("insert into veg_tab (veg_name,veg_price,veg_lei,store_names) values ('炒饭甲',8,'快餐',''),('炒饭乙',9,'快餐','');");
+        var admin = AdminWithStore("菜单店");
+        admin.Get("admin2006/store_menu.aspx");
+        admin.Click("Button1", new() { [Inputs(admin.Html, "炒饭甲", "checkbox")[0]] = "on", ["DropDownList2"] = "菜单店" });
+        Assert.Contains("菜单已更新完成", admin.Html);
+        Assert.Equal("菜单店|", site.Sql("select store_names from veg_tab where veg_name='炒饭甲';"));
+        Assert.Equal("", site.Sql("select store_names from veg_tab where veg_name='炒饭乙';"));
+    }
+
+    [Fact]
+    public void StoreRenameReachesTheMemberAndHisOrders()
+    {
+        var admin = AdminWithStore("旧名店");
+        site.Sql("update users_tab set store_name='旧名店' where username='member';" +
+            "insert into order_tab (userid,ord_num,ord_state,shop_id,veg_price,ord_time) values ('member','20261210001',1,'旧名店',20,datetime('now'));");
+        admin.Get("admin2006/store_edit.aspx");
+        admin.PostBack(Link(admin.Html, "旧名店", "编辑"));
+        admin.PostBack(Link(admin.Html, "旧名店", "更新"), fields: new() { [Inputs(admin.Html, "旧名店")[0]] = "新名店" });
+        Assert.Contains("新名店", admin.Html);
+        admin.Get("admin2006/userIfo.aspx?userid=member");
+        Assert.Contains("新名店", admin.Html);
+        Assert.Equal("新名店", site.Sql("select shop_id from order_tab where ord_num='20261210001';"));
+        site.Sql("delete from order_tab; update users_tab set store_name='' where username='member';");
+    }
+
+    [Fact]
+    public void SenderIsAddedEditedAndDeleted()
+    {
+        var admin = AdminWithStore("送餐店");
+        admin.Get("admin2006/sender_manage.aspx");
+        admin.Click("Button1", new() { ["DropDownList1"] = "送餐店", ["TextBox1"] = "小王", ["TextBox3"] = "王五" });
+        Assert.Contains("添加已完成", admin.Html);
+        admin.PostBack(Link(admin.Html, "小王", "编辑"));
+        var boxes = Inputs(admin.Html, "小王");
+        admin.PostBack(Link(admin.Html, "小王", "更新"), fields: new() { [boxes[0]] = "小李", [boxes[1]] = "李四" });
+        Assert.Contains("李四", Row(admin.Html, "小李"));
+        admin.PostBack(Link(admin.Html, "小李", "删除"));
+        Assert.DoesNotContain("小李", admin.Html);
+    }
+
+    [Fact]
+    public void StoreManagerIsAddedEditedLogsInToHisStoreAndIsDeleted()
+    {
+        var admin = AdminWithStore("经理店");
+        admin.Get("admin2006/store_manager.aspx");
+        admin.Click("Button1", new() { ["DropDownList1"] = "经理店", ["TextBox3"] = "店长甲", ["TextBox4"] = "pw1" });
+        Assert.Contains("添加已完成", admin.Html);
+        admin.PostBack(Link(admin.Html, "店长甲", "编辑"));
+        admin.PostBack(Link(admin.Html, "店长甲", "更新"), fields: new() { [Inputs(admin.Html, "店长甲")[0]] = "pw2" });
+
+        var manager = AdminLoginTests.Login(site, "店长甲", "pw2");
+        Assert.Contains("登陆成功", manager.Html);
+        Assert.Equal("经理店", manager.Cookie("admin_limit"));
+        manager.Get("admin2006/store_manager.aspx");
+        Assert.Contains("只能管理订单", manager.Html);
+
+        admin.PostBack(Link(admin.Html, "店长甲", "删除"));
+        Assert.DoesNotContain("店长甲", admin.Html);
+    }
+
+    [Fact]
+    public void HeadAdminPasswordAndRoleAreChangedAndDeleted()
+    {
+        site.Sql("insert into admin_tab (admin_name,admin_pwd,admin_limit,admin_manage,admin_lei) values ('副总','x','待分配','01',0);");
+        var admin = AdminLoginTests.Login(site);
+        admin.Get("admin2006/admins_edit.aspx");
+        admin.PostBack(Link(admin.Html, "副总", "编辑"));
+        var row = Row(admin.Html, "副总");
+        string list = Regex.Match(row, "<select name=\"([^\"]+)\"").Groups[1].Value;
+        admin.PostBack(Link(admin.Html, "副总", "更新"), fields: new() { [Inputs(admin.Html, "副总")[0]] = "newpw", [list] = "总店长" });
+        Assert.Contains("总店长", Row(admin.Html, "副总"));
+        Assert.Equal("总店长", AdminLoginTests.Login(site, "副总", "newpw").Cookie("admin_limit"));
+        admin.PostBack(Link(admin.Html, "副总", "删除"));
+        Assert.DoesNotContain("副总", admin.Html);
+    }
+
+    [Fact]
+    public void MemberBalanceAndPointsAreEdited()
+    {
+        var admin = AdminLoginTests.Login(site);
+        admin.Get("admin2006/user_manage.aspx");
+        admin.PostBack(Link(admin.Html, "member", "编辑"));
+        var boxes = Inputs(admin.Html, "member");
+        admin.PostBack(Link(admin.Html, "member", "更新"), fields: new() { [boxes[0]] = "88", [boxes[1]] = "66" });
+        Assert.Matches("88.*66", Row(admin.Html, "member"));
+        admin.Get("admin2006/userIfo.aspx?userid=member");
+        Assert.Matches("(?s)88.*66", admin.Html);
+    }
+
+    [Fact]
+    public void CardsAreListedAndFiltered()
+    {
+        var admin = AdminWithStore("卡店");
+        site.Sql("insert into cards_tab (card_num,card_pwd,card_cb,use_user,use_store) values ('K001','p1',50,'未使用',null),('K002','p2',30,'member','卡店');");
+        admin.Get("admin2006/manage_card.aspx");
+        Assert.Contains("K001", admin.Html);
+        Assert.Contains("K002", admin.Html);
+        admin.PostBack("DropDownList1", fields: new() { ["DropDownList1"] = "未使用" });
+        Assert.Contains("K001", admin.Html);
+        Assert.DoesNotContain("K002", admin.Html);
+        admin.PostBack("DropDownList1", fields: new() { ["DropDownList1"] = "已使用", ["DropDownList2"] = "卡店" });
+        Assert.DoesNotContain("K001", admin.Html);
+        admin.PostBack(Link(admin.Html, "K002", "删除"));
+        Assert.Equal("", site.Sql("select id from cards_tab where card_num='K002';"));
+    }
+}

@@ -1,0 +1,9 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="solneren.news_list2" %>
+<table width="100%">
+<tr><td><b>最新新闻</b></td></tr>
+<asp:Repeater id="Repeater1" runat="server">
+<ItemTemplate>
+<tr><td><a href='./news.aspx?id=<%# DataBinder.Eval(Container.DataItem,"id") %>'><%# temp_fun1(DataBinder.Eval(Container.DataItem,"news_name").ToString(),20) %></a><%# temp_fun2((DateTime)DataBinder.Eval(Container.DataItem,"news_time")) %></td></tr>
+</ItemTemplate>
+</asp:Repeater>
+</table>

@@ -1,0 +1,12 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="solneren.taocan" %>
+<a name="taocan"></a><h3>套餐</h3>
+<asp:Repeater id="rptList" runat="server">
+<HeaderTemplate><table><tr></HeaderTemplate>
+<ItemTemplate><td><img src="<%# DataBinder.Eval(Container.DataItem,"pic_url") %>" alt="" width="100" height="75" /><br />
+<%# DataBinder.Eval(Container.DataItem,"veg_name") %> ￥<%# DataBinder.Eval(Container.DataItem,"veg_price") %><br />
+<%# DataBinder.Eval(Container.DataItem,"shuomin") %><br />
+数量: <%# lei_fun(DataBinder.Eval(Container.DataItem,"id").ToString(),DataBinder.Eval(Container.DataItem,"store_names").ToString()) %> <a href="#" onclick="var n=document.getElementsByName('num<%# DataBinder.Eval(Container.DataItem,"id") %>')[0];if(n)window.open('./buyRecord.aspx?prodid=<%# lei_fun2(DataBinder.Eval(Container.DataItem,"id").ToString(),DataBinder.Eval(Container.DataItem,"store_names").ToString()) %>&num='+(n.value||1),'buyRecord','width=620,height=480,scrollbars=yes');return false;">订购</a></td></ItemTemplate>
+<FooterTemplate></tr></table></FooterTemplate>
+</asp:Repeater>
+第<asp:Label id="lbCurrentPage" runat="server"></asp:Label>页/共<asp:Label id="lbTotalPage" runat="server"></asp:Label>页
+<asp:HyperLink id="hlkFirstPage" runat="server">首页</asp:HyperLink> <asp:HyperLink id="hlkPrevPage" runat="server">上一页</asp:HyperLink> <asp:HyperLink id="hlkNextPage" runat="server">下一页</asp:HyperLink> <asp:HyperLink id="hlkLastPage" runat="server">尾页</asp:HyperLink>

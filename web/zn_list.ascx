@@ -1,0 +1,7 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="solneren.zn_list" %>
+<table>
+<tr><td><a href="./orderzn.aspx">订餐指南</a></td></tr>
+<asp:Repeater id="Repeater1" runat="server"><ItemTemplate>
+<tr><td><a href="./orderzn.aspx?id=<%# DataBinder.Eval(Container.DataItem,"id") %>"><%# temp_fun1(DataBinder.Eval(Container.DataItem,"news_name").ToString(),24) %></a><%# temp_fun2((DateTime)DataBinder.Eval(Container.DataItem,"news_time")) %></td></tr>
+</ItemTemplate></asp:Repeater>
+</table>
