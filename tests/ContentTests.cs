@@ -127,4 +127,45 @@ public class ContentTests : IClassFixture<Site>
         site.Browser().Get("admin2006/back.aspx?back=solneren");
         Assert.Equal("索伦订餐", site.Sql("select web_name from set_all"));
     }
+
+    [Fact]
+    public void WrongInputIsRefusedAndNothingIsSaved()
+    {
+        var admin = AdminLoginTests.Login(site);
+        string settings = site.Sql("select u_cent,beign_time,end_time from set_all");
+        admin.Get("admin2006/kuaican_add.aspx?lei=kuaican");
+        admin.Click("Button1", new() { ["TextBox1"] = "坏价格", ["TextBox2"] = "十元" });
+        Assert.Contains("价格必需是数字", admin.Html);
+        Assert.Equal("0", site.Sql("select count(*) from veg_tab where veg_name='坏价格'"));
+        admin.Get("admin2006/centToMoney.aspx");
+        admin.Click("Button1", new() { ["TextBox1"] = "-5", ["TextBox2"] = "7" });
+        Assert.Contains("参数不正确", admin.Html);
+        admin.Get("admin2006/set_all.aspx");
+        admin.Click("Button1", new() { ["DropDownList1"] = "20", ["DropDownList2"] = "8" });
+        Assert.Contains("开始时间不能比结束时间小", admin.Html);
+        Assert.Equal(settings, site.Sql("select u_cent,beign_time,end_time from set_all"));
+    }
+
+    [Fact]
+    public void AdminsWithoutTheRightAreRefused()
+    {
+        site.Sql("insert into admin_tab (admin_name,admin_pwd,admin_limit,admin_manage,admin_lei) values ('dian','21232F297A57A5A743894A0E4A801FC3','一店','01',1);");
+        var manager = AdminLoginTests.Login(site, "dian", "admin");
+        Assert.Contains("只能管理订单", manager.Get("admin2006/menu_manage.aspx?lei=kuaican"));
+        Assert.Contains("权限不够", manager.Get("admin2006/news_manage.aspx?lei=news"));
+        Assert.Contains("请先登陆", site.Browser().Get("admin2006/database.aspx"));
+    }
+
+    [Fact]
+    public void GridEditsAndUpdatesTheDishClickedInTheSortedList()
+    {
+        site.Sql("insert into veg_tab (veg_name,veg_price,veg_lei) values ('B菜',2,'快餐'),('A菜',1,'快餐');");
+        var admin = AdminLoginTests.Login(site);
+        admin.Get("admin2006/menu_manage1.aspx");
+        string row = Regex.Match(admin.Html, @"<td>A菜</td>.*?__doPostBack\(&#39;(DataGrid1\$ctl\d+)\$").Groups[1].Value;
+        admin.PostBack(row + "$ctl00");
+        Assert.Matches("value=\"A菜\" name=\"" + Regex.Escape(row), admin.Html);
+        admin.PostBack(row + "$ctl03", fields: new() { [row + "$ctl00"] = "C菜" });
+        Assert.Equal("B菜|C菜", string.Join("|", site.Sql("select veg_name from veg_tab where veg_name in ('B菜','C菜') order by id").Split('\n')));
+    }
 }

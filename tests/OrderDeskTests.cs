@@ -50,7 +50,8 @@ public class OrderDeskTests : IClassFixture<Site>
         Order("7002", "中山店");
         site.Sql("insert into sender_tab (sender_name,store_name) values ('老王','中山店'); update users_tab set u_cent=0 where username='member';");
         var admin = AdminLoginTests.Login(site);
-        string board = Board(admin), id = site.Sql("select id from order_tab where ord_num='7002' and ord_state>0;");
+        Board(admin);
+        string id = site.Sql("select id from order_tab where ord_num='7002' and ord_state>0;");
         string Link(string end) => Regex.Match(admin.Html, $"value='\\./(order\\.aspx\\?[^']*&id={id}&{end})'").Groups[1].Value;
         admin.Get("admin2006/" + Link("orderState=2"));
         admin.Get("admin2006/" + Link("sender_name=老王"));
@@ -93,11 +94,11 @@ public class OrderDeskTests : IClassFixture<Site>
         admin.Click("Button1", new() { ["DropDownList1"] = "订单号", ["TextBox1"] = "7005" });
         Assert.Contains(">7005<", admin.Html);
         Assert.DoesNotContain(">7006<", admin.Html);
-        admin.PostBack("DataGrid1$ctl02$ctl00");
-        admin.PostBack("DataGrid1$ctl02$ctl00", fields: new() { ["DataGrid1$ctl02$DropDownList3"] = "完 成" });
+        admin.PostBack("DataGrid1$ctl02$LinkButton1");
+        admin.PostBack("DataGrid1$ctl02$LinkButton2", fields: new() { ["DataGrid1$ctl02$DropDownList3"] = "完 成" });
         Assert.Equal("3", site.Sql("select ord_state from order_tab where ord_num='7005' and ord_state>0;"));
         Assert.Equal("25", site.Sql("select u_cent from users_tab where username='member';"));
-        admin.PostBack("DataGrid1$ctl02$ctl02");
+        admin.PostBack("DataGrid1$ctl02$LinkButton4");
         Assert.Contains("订单号为“7005”已被删除", admin.Html);
         Assert.Equal("0", site.Sql("select count(*) from order_tab where ord_num='7005';"));
         Assert.Equal("0", site.Sql("select u_money from users_tab where username='member';")); // a completed order is not refunded

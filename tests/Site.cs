@@ -89,7 +89,8 @@ public sealed class Browser
         http = new HttpClient(handler) { BaseAddress = new Uri(baseUrl), Timeout = TimeSpan.FromMinutes(3) };
     }
 
-    public string Location => Response.Headers.Location?.ToString();
+    // The site writes a redirect's Chinese text as raw UTF-8 bytes, which a browser escapes as they are.
+    public string Location => Response.Headers.Location == null ? null : Encoding.UTF8.GetString(Encoding.Latin1.GetBytes(Response.Headers.Location.OriginalString));
 
     public string Get(string url, bool follow = true)
     {

@@ -31,9 +31,12 @@ public class StoresTests : IClassFixture<Site>
     static string Link(string html, string rowText, string link) =>
         Regex.Match(Row(html, rowText), "__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">" + link + "<").Groups[1].Value;
 
-    static string[] Inputs(string html, string rowText, string type = "text") =>
-        Regex.Matches(Row(html, rowText), "<input[^>]*name=\"([^\"]+)\"[^>]*type=\"" + type + "\"|<input[^>]*type=\"" + type + "\"[^>]*name=\"([^\"]+)\"")
-            .Select(m => m.Groups[1].Value + m.Groups[2].Value).ToArray();
+    static string[] Inputs(string html, string rowText) =>
+        Regex.Matches(Row(html, rowText), "<input type=\"text\"[^>]*name=\"([^\"]+)\"").Select(m => m.Groups[1].Value).ToArray();
+
+    // The check box just before the text.
+    static string Box(string html, string text) =>
+        Regex.Match(html, "type=\"checkbox\" name=\"([^\"]+)\" />(?:</td><td>)?" + text).Groups[1].Value;
 
     [Fact]
     public void StoreIsAddedAndTheSixthIsRefused()
@@ -47,7 +50,7 @@ public class StoresTests : IClassFixture<Site>
     }
 
     [Fact]
-    public void CityAndRoadsAreAddedAndAssignedToTheStore()
+    public void CityAndRoadsAreAddedAndAssignedAndCheckoutFindsTheStore()
     {
         var admin = AdminWithStore("湖滨店");
         admin.Get("admin2006/area.aspx");
@@ -60,10 +63,17 @@ public class StoresTests : IClassFixture<Site>
 
         admin.Get("admin2006/stores.aspx");
         admin.PostBack("DropDownList2", fields: new() { ["DropDownList2"] = "厦门" });
-        admin.Click("Button1", new() { [Inputs(admin.Html, "湖滨路", "checkbox")[0]] = "on", ["DropDownList1"] = "湖滨店" });
+        admin.Click("Button1", new() { [Box(admin.Html, "湖滨路")] = "on", ["DropDownList1"] = "湖滨店" });
         Assert.Contains("湖滨店", Row(admin.Html, "湖滨路"));
         Assert.DoesNotContain("湖滨店", Row(admin.Html, "中山路"));
         Assert.Equal("已有分店", site.Sql("select i_class from add_tab where add_city='厦门' and add_road='厦门';"));
+
+        site.Sql("insert into veg_tab (veg_name,veg_price,veg_lei,store_names) values ('湖滨饭',30,'快餐','');");
+        var member = PublicSiteTests.MemberLogin(site);
+        member.Get($"buyRecord.aspx?prodid={site.Sql("select id from veg_tab where veg_name='湖滨饭';")}&num=1");
+        member.Get("buyNext.aspx");
+        member.PostBack("DropDownList2", fields: new() { ["DropDownList2"] = "厦门" });
+        Assert.Contains("id=\"Label1\">湖滨店<", member.Html);
     }
 
     [Fact]
@@ -83,15 +93,19 @@ public class StoresTests : IClassFixture<Site>
     }
 
     [Fact]
-    public void StoreMenuIsTicked()
+    public void StoreMenuIsTickedAndThePublicMenuOffersOnlyTickedDishes()
     {
         site.Sql("insert into veg_tab (veg_name,veg_price,veg_lei,store_names) values ('炒饭甲',8,'快餐',''),('炒饭乙',9,'快餐','');");
         var admin = AdminWithStore("菜单店");
         admin.Get("admin2006/store_menu.aspx");
-        admin.Click("Button1", new() { [Inputs(admin.Html, "炒饭甲", "checkbox")[0]] = "on", ["DropDownList2"] = "菜单店" });
+        admin.Click("Button1", new() { [Box(admin.Html, "炒饭甲")] = "on", ["DropDownList2"] = "菜单店" });
         Assert.Contains("菜单已更新完成", admin.Html);
         Assert.Equal("菜单店|", site.Sql("select store_names from veg_tab where veg_name='炒饭甲';"));
-        Assert.Equal("", site.Sql("select store_names from veg_tab where veg_name='炒饭乙';"));
+
+        site.Sql("update users_tab set store_name='菜单店' where username='member';");
+        string home = PublicSiteTests.MemberLogin(site).Get("index.aspx");
+        Assert.Contains($"name='num{site.Sql("select id from veg_tab where veg_name='炒饭甲';")}'", home);
+        Assert.DoesNotContain($"name='num{site.Sql("select id from veg_tab where veg_name='炒饭乙';")}'", home);
     }
 
     [Fact]
@@ -104,9 +118,9 @@ public class StoresTests : IClassFixture<Site>
         admin.PostBack(Link(admin.Html, "旧名店", "编辑"));
         admin.PostBack(Link(admin.Html, "旧名店", "更新"), fields: new() { [Inputs(admin.Html, "旧名店")[0]] = "新名店" });
         Assert.Contains("新名店", admin.Html);
-        admin.Get("admin2006/userIfo.aspx?userid=member");
-        Assert.Contains("新名店", admin.Html);
-        Assert.Equal("新名店", site.Sql("select shop_id from order_tab where ord_num='20261210001';"));
+        var member = PublicSiteTests.MemberLogin(site);
+        Assert.Contains("新名店", member.Get("user_index.aspx?action=edit"));
+        Assert.Contains("新名店", Row(member.Get("user_index.aspx?action=edit_order"), "20261210001"));
         site.Sql("delete from order_tab; update users_tab set store_name='' where username='member';");
     }
 
@@ -138,11 +152,16 @@ public class StoresTests : IClassFixture<Site>
         var manager = AdminLoginTests.Login(site, "店长甲", "pw2");
         Assert.Contains("登陆成功", manager.Html);
         Assert.Equal("经理店", manager.Cookie("admin_limit"));
-        manager.Get("admin2006/store_manager.aspx");
-        Assert.Contains("只能管理订单", manager.Html);
+        site.Sql("insert into order_tab (userid,ord_num,ord_state,shop_id,veg_price,ord_time) values"
+            + " ('member','20261210101',1,'经理店',20,datetime('now')),('member','20261210102',1,'别的店',20,datetime('now'));");
+        string orders = manager.Get("admin2006/allorders.aspx");
+        Assert.Contains("20261210101", orders);
+        Assert.DoesNotContain("20261210102", orders);
+        Assert.Contains("只能管理订单", manager.Get("admin2006/store_manager.aspx"));
+        site.Sql("delete from order_tab;");
 
         admin.PostBack(Link(admin.Html, "店长甲", "删除"));
-        Assert.DoesNotContain("店长甲", admin.Html);
+        Assert.Equal("", site.Sql("select id from admin_tab where admin_name='店长甲';"));
     }
 
     [Fact]
@@ -162,7 +181,7 @@ public class StoresTests : IClassFixture<Site>
     }
 
     [Fact]
-    public void MemberBalanceAndPointsAreEdited()
+    public void MemberBalanceAndPointsAreEditedAndShowInTheMemberBox()
     {
         var admin = AdminLoginTests.Login(site);
         admin.Get("admin2006/user_manage.aspx");
@@ -170,8 +189,11 @@ public class StoresTests : IClassFixture<Site>
         var boxes = Inputs(admin.Html, "member");
         admin.PostBack(Link(admin.Html, "member", "更新"), fields: new() { [boxes[0]] = "88", [boxes[1]] = "66" });
         Assert.Matches("88.*66", Row(admin.Html, "member"));
-        admin.Get("admin2006/userIfo.aspx?userid=member");
-        Assert.Matches("(?s)88.*66", admin.Html);
+        site.Sql("insert into user_group (userid,user_name) values ('member','小明');");
+        Assert.Matches("(?s)88.*66.*小明", admin.Get("admin2006/userIfo.aspx?userid=member"));
+        var box = Regex.Replace(PublicSiteTests.MemberLogin(site).Get("index.aspx"), "<[^>]*>", "");
+        Assert.Contains("餐币余额: 88", box);
+        Assert.Contains("积分: 66", box);
     }
 
     [Fact]

@@ -137,7 +137,7 @@ namespace solneren
 				if(Request.Cookies["ord_num"]!=null &&Request.Cookies["ord_num"].Value!="no")
 				{					
 					int totle_money=0;
-					OleDbCommand my_command1=new OleDbCommand("Select cb_pay From order_tab where ord_num=? and ord_state>0 and pay_lei='餐币付费'",access_con);
+					OleDbCommand my_command1=new OleDbCommand("Select cb_pay From order_tab where ord_num=? and ord_state>0 and pay_lei='餐币收费'",access_con);
 					my_command1.Parameters.AddWithValue("@ord_num",Request.Cookies["ord_num"].Value);
 					string cb_pay=Convert.ToString(my_command1.ExecuteScalar());
 					OleDbCommand my_command2=new OleDbCommand("Select u_money From users_tab where username=?",access_con);

@@ -43,8 +43,11 @@
 <asp:TemplateColumn HeaderText="送餐单">
 <ItemTemplate><a href="./printorder.aspx?username=<%# DataBinder.Eval(Container.DataItem,"userid") %>&order_num=<%# DataBinder.Eval(Container.DataItem,"ord_num") %>&action_str=1" target="_blank">打印</a></ItemTemplate>
 </asp:TemplateColumn>
-<asp:EditCommandColumn EditText="编辑" UpdateText="更新" CancelText="取消"></asp:EditCommandColumn>
-<asp:ButtonColumn CommandName="Delete" Text="删除"></asp:ButtonColumn>
+<asp:TemplateColumn>
+<ItemTemplate><asp:LinkButton id="LinkButton1" runat="server" CommandName="Edit">编辑</asp:LinkButton></ItemTemplate>
+<EditItemTemplate><asp:LinkButton id="LinkButton2" runat="server" CommandName="Update">更新</asp:LinkButton> <asp:LinkButton id="LinkButton3" runat="server" CommandName="Cancel">取消</asp:LinkButton></EditItemTemplate>
+</asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton id="LinkButton4" runat="server" CommandName="Delete">删除</asp:LinkButton></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
 </form>
