@@ -80,11 +80,9 @@ public class ContentTests : IClassFixture<Site>
         admin.Get("admin2006/centToMoney.aspx");
         admin.Click("Button1", new() { ["TextBox1"] = "300", ["TextBox2"] = "7" });
         Assert.Contains("修改完成", admin.Html);
-        visitor.Get("index.aspx");
-        string login = Regex.Match(visitor.Html, "name=\"([^\"]*ImageButton1)\"").Groups[1].Value, prefix = login[..^"ImageButton1".Length];
-        visitor.Post(new() { [prefix + "TextBox1"] = "member", [prefix + "TextBox2"] = "123456", [login + ".x"] = "1", [login + ".y"] = "1" });
-        visitor.Get("user_index.aspx?action=buy_card");
-        Assert.Matches("每 <span[^>]*>300</span> 积分兑换 <span[^>]*>7</span> 餐币", visitor.Html);
+        var member = PublicSiteTests.MemberLogin(site);
+        member.Get("user_index.aspx?action=buy_card");
+        Assert.Matches("每 <span[^>]*>300</span> 积分兑换 <span[^>]*>7</span> 餐币", member.Html);
     }
 
     [Fact]

@@ -15,10 +15,6 @@ static class Members
         return PublicSiteTests.MemberLogin(site, name);
     }
 
-    // An ImageButton is clicked at a point.
-    public static string Img(this Browser b, string name, Dictionary<string, string> fields = null) =>
-        b.Post(new Dictionary<string, string>(fields ?? new()) { [name + ".x"] = "1", [name + ".y"] = "1" });
-
     // What the back office would set up: a city with a road its store serves, two dishes, 8折 for coins, delivery hours 0-24.
     public static void Stores(Site site) => site.Sql(
         "insert or ignore into add_tab (id,add_city,add_road,i_class) values (1,'一城','一城','已有分店'),(2,'一城','一路','一店');" +
@@ -45,7 +41,7 @@ public class CartTests : IClassFixture<Site>
         b.Get("buyNext.aspx");
         if (city != "") b.PostBack("DropDownList2", fields: new() { ["DropDownList2"] = city });
         if (pay != null) b.PostBack("DropDownList6", fields: new() { ["DropDownList6"] = pay });
-        return b.Img("ImageButton1", new() { ["DropDownList4"] = hour, ["DropDownList5"] = "00" });
+        return b.Click("ImageButton1", new() { ["DropDownList4"] = hour, ["DropDownList5"] = "00" });
     }
 
     [Fact]
@@ -128,7 +124,7 @@ public class MemberCentreTests : IClassFixture<Site>
         b.Get("user_index.aspx?action=edit");
         b.PostBack(P + "DropDownList1", fields: new() { [P + "DropDownList1"] = "一城" });
         Assert.Contains(">一店</span>", b.Html);
-        b.Img(P + "ImageButton2", new() { [P + "TextBox1"] = "张三", [P + "TextBox2"] = "666", [P + "TextBox5"] = "3号" });
+        b.Click(P + "ImageButton2", new() { [P + "TextBox1"] = "张三", [P + "TextBox2"] = "666", [P + "TextBox5"] = "3号" });
         Assert.Equal("资料修改“成功”！", Alert(b.Html));
         Assert.Equal("张三|666|3号|一城|一路|一店", site.Sql("select u_intrue,u_tel,u_add,u_city,u_road,store_name from users_tab where username='prof1';"));
     }

@@ -86,9 +86,7 @@ public class GuestBookTests : IClassFixture<Site>
     [Fact]
     public void PostFormRequiredFieldsCarryValidators()
     {
-        using var http = new HttpClient();
-        http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 (Windows NT 10.0; Win64; x64) Chrome/120.0");
-        string html = http.GetStringAsync(site.BaseUrl + "news.aspx?action=ly").Result;
+        string html = site.Browser().Get("news.aspx?action=ly");
         Assert.Contains("ctl00_RequiredFieldValidator1.controltovalidate = \"ctl00_txtUserName\"", html);
         Assert.Contains("ctl00_valContent1.controltovalidate = \"ctl00_txtContent\"", html);
     }

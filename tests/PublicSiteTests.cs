@@ -14,7 +14,7 @@ public class PublicSiteTests : IClassFixture<Site>
         var browser = site.Browser();
         browser.Get("index.aspx");
         string box = Regex.Match(browser.Html, "name=\"([^\"]*)TextBox1\"").Groups[1].Value;
-        browser.Post(new() { [box + "TextBox1"] = name, [box + "TextBox2"] = password, [box + "ImageButton1.x"] = "1", [box + "ImageButton1.y"] = "1" });
+        browser.Click(box + "ImageButton1", new() { [box + "TextBox1"] = name, [box + "TextBox2"] = password });
         return browser;
     }
 
@@ -47,7 +47,7 @@ public class PublicSiteTests : IClassFixture<Site>
     static void Search(Browser browser, string text, string lei)
     {
         string box = Regex.Match(browser.Html, "name=\"([^\"]*)DropDownList1\"").Groups[1].Value;
-        browser.Post(new() { [box + "TextBox1"] = text, [box + "DropDownList1"] = lei, [box + "ImageButton1.x"] = "1", [box + "ImageButton1.y"] = "1" });
+        browser.Click(box + "ImageButton1", new() { [box + "TextBox1"] = text, [box + "DropDownList1"] = lei });
     }
 
     [Fact]

@@ -87,6 +87,7 @@ public sealed class Browser
             ResponseHeaderEncodingSelector = (_, _) => Encoding.Latin1, RequestHeaderEncodingSelector = (_, _) => Encoding.Latin1,
         };
         http = new HttpClient(handler) { BaseAddress = new Uri(baseUrl), Timeout = TimeSpan.FromMinutes(3) };
+        http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 (X11; Linux x86_64) Chrome/120.0");
     }
 
     // The site writes a redirect's Chinese text as raw UTF-8 bytes, which a browser escapes as they are.
@@ -119,7 +120,10 @@ public sealed class Browser
     {
         var form = FormFields(Html);
         foreach (var f in fields) form[f.Key] = f.Value;
-        if (button != null) form[button] = buttonValue;
+        // An image button posts the point clicked.
+        if (button != null && Regex.IsMatch(Regex.Match(Html, $"<input[^>]*name=\"{Regex.Escape(button)}\"[^>]*>").Value, "type=\"image\"", RegexOptions.IgnoreCase))
+            form[button + ".x"] = form[button + ".y"] = "1";
+        else if (button != null) form[button] = buttonValue;
         var action = Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"", RegexOptions.IgnoreCase);
         string target = action.Success ? new Uri(new Uri(Url), WebUtility.HtmlDecode(action.Groups[1].Value)).ToString() : Url;
         var body = new FormUrlEncodedContent(form.Where(f => f.Value != null));
