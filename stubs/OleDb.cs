@@ -16,7 +16,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
-	public enum OleDbType { BigInt, Boolean, Char, Date, Double, Integer, LongVarChar, VarChar, VarWChar }
+	public enum OleDbType { BigInt, Boolean, Char, Date, Integer, LongVarChar, VarChar }
 
 	public sealed class OleDbConnection : DbConnection
 	{
@@ -125,7 +125,7 @@ namespace System.Data.OleDb
 		public OleDbParameter(string name, OleDbType dataType) { ParameterName = name; oleDbType = dataType; }
 		public OleDbParameter(string name, OleDbType dataType, int size) : this(name, dataType) { Size = size; }
 
-		public OleDbType OleDbType { get { return oleDbType ?? OleDbType.VarWChar; } set { oleDbType = value; } }
+		public OleDbType OleDbType { get { return oleDbType ?? OleDbType.VarChar; } set { oleDbType = value; } }
 		public override DbType DbType { get; set; }
 		public override ParameterDirection Direction { get; set; }
 		public override bool IsNullable { get; set; }
@@ -148,7 +148,6 @@ namespace System.Data.OleDb
 				{
 					case OleDbType.Integer: return Convert.ToInt32(v, CultureInfo.CurrentCulture);
 					case OleDbType.BigInt: return Convert.ToInt64(v, CultureInfo.CurrentCulture);
-					case OleDbType.Double: return Convert.ToDouble(v, CultureInfo.CurrentCulture);
 					case OleDbType.Boolean: return Convert.ToBoolean(v, CultureInfo.CurrentCulture) ? 1 : 0;
 					case OleDbType.Date: return JetSql.DateText(Convert.ToDateTime(v, CultureInfo.CurrentCulture));
 					default: return Convert.ToString(v, CultureInfo.CurrentCulture);
