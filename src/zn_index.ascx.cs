@@ -112,12 +112,12 @@ namespace solneren
 		/// <returns></returns>
 		public string temp_fun1(string temp_str, int temp_len)
 		{			
-			byte[] bytes=System.Text.Encoding.Default.GetBytes(temp_str); 
+			byte[] bytes=System.Text.Encoding.GetEncoding(936).GetBytes(temp_str); 
 			int temp_wzlen=bytes.Length; 
 			if (temp_wzlen>temp_len) 
 				temp_str=temp_str.Substring(0,Convert.ToInt32(temp_len/2-1)); 
 
-			bytes=System.Text.Encoding.Default.GetBytes(temp_str); 
+			bytes=System.Text.Encoding.GetEncoding(936).GetBytes(temp_str); 
 			temp_wzlen=bytes.Length; 
 			if (temp_wzlen<temp_len)
 			{

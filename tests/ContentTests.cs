@@ -135,6 +135,13 @@ public class ContentTests : IClassFixture<Site>
         admin.Click("Button1", new() { ["TextBox1"] = "坏价格", ["TextBox2"] = "十元" });
         Assert.Contains("价格必需是数字", admin.Html);
         Assert.Equal("0", site.Sql("select count(*) from veg_tab where veg_name='坏价格'"));
+        admin.Get("admin2006/kuaican_add.aspx?lei=kuaican");
+        Assert.DoesNotContain("添加已完成", admin.Click("Button1", new() { ["TextBox1"] = "", ["TextBox2"] = "12" }));
+        Assert.Equal("0", site.Sql("select count(*) from veg_tab where veg_name=''"));
+        site.Sql("insert into news_tab (id,news_name,news_zz,news_content,news_lei) values (90,'旧标题','小编','正文','新闻');");
+        admin.Get("admin2006/news_edit.aspx?id=90");
+        Assert.DoesNotContain("修改完成", admin.Click("Button1", new() { ["TextBox1"] = "" }));
+        Assert.Equal("旧标题", site.Sql("select news_name from news_tab where id=90"));
         admin.Get("admin2006/centToMoney.aspx");
         admin.Click("Button1", new() { ["TextBox1"] = "-5", ["TextBox2"] = "7" });
         Assert.Contains("参数不正确", admin.Html);

@@ -17,7 +17,8 @@ static class Members
 
     // What the back office would set up: a city with a road its store serves, two dishes, 8折 for coins, delivery hours 0-24.
     public static void Stores(Site site) => site.Sql(
-        "insert or ignore into add_tab (id,add_city,add_road,i_class) values (1,'一城','一城','已有分店'),(2,'一城','一路','一店');" +
+        "insert or ignore into add_tab (id,add_city,add_road,i_class) values (1,'一城','一城','已有分店'),(2,'一城','一路','一店')," +
+        "(3,'二城','二城','暂无分店'),(4,'一城','二路','');" +
         "insert or ignore into veg_tab (id,veg_name,veg_price,veg_lei,store_names) values (1,'鱼香肉丝',12,'小炒','一店|'),(2,'可乐',8,'饮料','一店|');" +
         "update set_all set discont=8, beign_time=0, end_time=24;");
 }
@@ -81,7 +82,14 @@ public class CartTests : IClassFixture<Site>
     [Fact]
     public void CheckoutRefusesAnEarlyTimeAndAnAddressWithoutStore()
     {
-        var b = Cart(site, "early1");
+        var b = Cart(site, "early1", "u_city='一城'");
+        // Neither a city marked 暂无分店 nor the road of a deleted store is offered.
+        b.Get("buyNext.aspx");
+        Assert.DoesNotContain(">二城</option>", b.Html);
+        Assert.Contains(">一路</option>", b.Html);
+        Assert.DoesNotContain(">二路</option>", b.Html);
+        b.PostBack("DropDownList2", fields: new() { ["DropDownList2"] = "一城" });
+        Assert.DoesNotContain(">二路</option>", b.Html);
         Assert.Contains("送到时间不能早于当前时间", Checkout(b, hour: "0"));
         Assert.Contains("没有分店供应", Checkout(b, city: ""));
         Assert.Equal("", site.Sql("select * from order_tab where userid='early1';"));

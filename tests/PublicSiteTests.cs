@@ -53,7 +53,7 @@ public class PublicSiteTests : IClassFixture<Site>
     [Fact]
     public void HomePageListsDishesByCategoryPagesAndOrdersTheQuantity()
     {
-        site.Sql("insert into veg_tab (veg_name, veg_price, veg_lei, store_names) values ('快餐A', 8, '快餐', ''), ('小炒A', 15, '小炒', ''), ('饮料A', 3, '饮料', '');"
+        site.Sql("insert into veg_tab (veg_name, veg_price, veg_lei, store_names) values ('快餐A', 8, '快餐', ''), ('西红柿炒鸡蛋', 15, '小炒', ''), ('鲜榨西瓜汁饮', 3, '饮料', '');"
             + string.Concat(Enumerable.Range(1, 11).Select(i => $"insert into veg_tab (veg_name, veg_price, veg_lei, sort_num, store_names) values ('套餐{i:00}', 12, '套餐', {i}, '');")));
         var browser = MemberLogin(site);
         string home = browser.Get("index.aspx");
@@ -62,8 +62,9 @@ public class PublicSiteTests : IClassFixture<Site>
         Assert.DoesNotContain("套餐01", home);
         string next = WebUtility.HtmlDecode(Regex.Match(home, "href=\"([^\"]*tiaocan_ToPage=2[^\"]*)\"").Groups[1].Value);
         Assert.Contains("套餐01", browser.Get(new Uri(new Uri(browser.Url), next).ToString()));
-        Assert.Contains("小炒A", browser.Get("index.aspx?action=veg"));
-        Assert.Contains("饮料A", browser.Get("index.aspx?action=drink"));
+        // Names are cut by their length in GBK, two bytes a Chinese character.
+        Assert.Contains("西红柿炒鸡蛋 ￥15", browser.Get("index.aspx?action=veg"));
+        Assert.Contains("鲜榨西瓜汁饮 ￥3", browser.Get("index.aspx?action=drink"));
 
         string id = site.Sql("select id from veg_tab where veg_name='套餐11';");
         Assert.Contains($"name='num{id}'", home);
@@ -89,14 +90,18 @@ public class PublicSiteTests : IClassFixture<Site>
     [Fact]
     public void SearchFindsDishesByNameAndNewsByTitle()
     {
-        site.Sql("insert into veg_tab (veg_name, veg_price, veg_lei, store_names) values ('宫保鸡丁', 18, '小炒', '');"
-            + "insert into news_tab (news_name, news_time, news_content, news_lei) values ('开业酬宾通知', '2026-01-02 10:00:00', '内容', '新闻');");
+        site.Sql("insert into veg_tab (veg_name, veg_price, veg_lei, store_names) values ('干煸宫保鸡丁', 18, '小炒', '');"
+            + "insert into news_tab (news_name, news_time, news_content, news_lei) values ('开业酬宾通知全场八折', '2026-01-02 10:00:00', '内容', '新闻');");
         var browser = site.Browser();
         browser.Get("index.aspx?action=veg");
         Search(browser, "鸡丁", "小炒");
-        Assert.Contains("宫保鸡丁", browser.Html);
+        Assert.Contains("干煸宫保鸡丁 ￥18", browser.Html);
         Search(browser, "酬宾", "新闻");
-        Assert.Contains("开业酬宾通知", browser.Html);
+        Assert.Contains("开业酬宾通知全场八折....................</a>", browser.Html);
+        // The side box, the home page's and the article page's lists each fit the title to their own width.
+        Assert.Contains("开业酬宾通知全场八折</a>", browser.Html);
+        Assert.Contains("开业酬宾通知全场八折....</a>", browser.Get("index.aspx"));
+        Assert.Contains("开业酬宾通知全场八折..........(", browser.Get("news.aspx?id=" + site.Sql("select id from news_tab where news_lei='新闻';")));
         Search(browser, "没有这道菜", "套餐");
         Assert.Contains("没有找到", browser.Html);
     }

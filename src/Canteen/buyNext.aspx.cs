@@ -67,7 +67,7 @@ namespace solneren
 				Response.Cookies["id_str"].Value=my_table.Rows[0].ItemArray[0].ToString();
 
 				//绑定城市
-				sql="select * from add_tab where add_city=add_road and i_class<>'' ";
+				sql="select * from add_tab where add_city=add_road and i_class='已有分店' ";
 				OleDbDataAdapter my_adapter2=new OleDbDataAdapter(sql,access_con);
 				my_adapter2.Fill(my_dataset,"rong2");
 				DataTable my_table2=my_dataset.Tables["rong2"];
@@ -79,7 +79,7 @@ namespace solneren
 				DropDownList2.DataBind();
 
 				//绑定地区  初始默认为用户设置的城市
-				sql="select * from add_tab where add_city<>add_road and i_class is not null and add_city=?";
+				sql="select * from add_tab where add_city<>add_road and i_class is not null and i_class<>'' and add_city=?";
 				OleDbCommand road_command=new OleDbCommand(sql,access_con);
 				road_command.Parameters.AddWithValue("@add_city",my_table.Rows[0].ItemArray[11].ToString());
 				OleDbDataAdapter my_adapter3=new OleDbDataAdapter(road_command);
@@ -224,7 +224,7 @@ namespace solneren
 			OleDbConnection access_con=db2.CreateConnection();
 			access_con.Open();			
 			//从DropDownList2的值 带动DropDownList3的绑定
-			string sql="select * from add_tab where add_city<>add_road and i_class is not null and add_city=?";
+			string sql="select * from add_tab where add_city<>add_road and i_class is not null and i_class<>'' and add_city=?";
 			OleDbCommand road_command=new OleDbCommand(sql,access_con);
 			road_command.Parameters.AddWithValue("@add_city",DropDownList2.SelectedItem.Text);
 			OleDbDataAdapter my_adapter1=new OleDbDataAdapter(road_command);
@@ -293,7 +293,7 @@ namespace solneren
 			access_con.Open();
 
 			//判断地区或城市在分店或送货人员中是否存在
-			string sql="select id from add_tab where add_city=? and  add_road=? and i_class is not null";
+			string sql="select id from add_tab where add_city=? and  add_road=? and i_class is not null and i_class<>''";
 			OleDbCommand my_command=new OleDbCommand(sql,access_con);
 			my_command.Parameters.AddWithValue("@add_city",DropDownList2.SelectedItem.Text);
 			my_command.Parameters.AddWithValue("@add_road",DropDownList3.SelectedItem.Text);

@@ -41,12 +41,12 @@ namespace solneren
         public string temp_fun1(string temp_str,int temp_len)
         {
             Byte[] temp_bytes;
-                temp_bytes=System.Text.Encoding.Default.GetBytes(temp_str);
+                temp_bytes=System.Text.Encoding.GetEncoding(936).GetBytes(temp_str);
             int index=temp_bytes.Length;
             if(index>temp_len)
                 temp_str=temp_str.Substring(0,Convert.ToInt32(temp_len/2-1));
 
-            temp_bytes=System.Text.Encoding.Default.GetBytes(temp_str);
+            temp_bytes=System.Text.Encoding.GetEncoding(936).GetBytes(temp_str);
             index=temp_bytes.Length;
             if(index<temp_len)
             {

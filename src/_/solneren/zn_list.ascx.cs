@@ -31,11 +31,11 @@ namespace solneren
 
 		public string temp_fun1(string temp_str, int temp_len)
 		{
-			byte[] newby=System.Text.Encoding.Default.GetBytes(temp_str);
+			byte[] newby=System.Text.Encoding.GetEncoding(936).GetBytes(temp_str);
 			int temp_int1=newby.Length;
 			if(temp_int1>temp_len) temp_str=temp_str.Substring(0,
 				System.Convert.ToInt32(temp_len/2)-1);
-			newby=System.Text.Encoding.Default.GetBytes(temp_str);
+			newby=System.Text.Encoding.GetEncoding(936).GetBytes(temp_str);
 			temp_int1=newby.Length;
 			if(temp_int1<temp_len)
 			{

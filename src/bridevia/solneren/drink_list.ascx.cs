@@ -122,7 +122,7 @@ namespace solneren
         //判断字符长度
         public string temp_fun1(string temp_str, int temp_len)
         {
-            byte[] temp_Bytes = System.Text.Encoding.Default.GetBytes(temp_str);
+            byte[] temp_Bytes = System.Text.Encoding.GetEncoding(936).GetBytes(temp_str);
             int temp_count = temp_Bytes.Length;
             if (temp_count > temp_len)
                 temp_str = temp_str.Substring(0, Convert.ToInt32(temp_len / 2 - 1));

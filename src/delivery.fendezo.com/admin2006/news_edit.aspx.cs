@@ -123,6 +123,7 @@ Response.End();
 
 		private void Button1_ServerClick(object sender, System.EventArgs e)
 		{
+			if(!Page.IsValid) return;
 			if(FreeTextBox1.Text!="" && isIdNum.IsID(TextBox4.Text))
 			{
 				OleDbConnection conn = db.CreateConnection();

@@ -141,6 +141,7 @@ namespace solneren.admin2006
 
 		private void Button1_ServerClick(object sender, System.EventArgs e)
 		{
+			if(!Page.IsValid) return;
 
 		
 			if(isIdNum.IsID(TextBox2.Text))//判断价格是否为数字
