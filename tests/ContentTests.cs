@@ -138,7 +138,7 @@ public class ContentTests : IClassFixture<Site>
         admin.Get("admin2006/kuaican_add.aspx?lei=kuaican");
         Assert.DoesNotContain("添加已完成", admin.Click("Button1", new() { ["TextBox1"] = "", ["TextBox2"] = "12" }));
         Assert.Equal("0", site.Sql("select count(*) from veg_tab where veg_name=''"));
-        site.Sql("insert into news_tab (id,news_name,news_zz,news_content,news_lei) values (90,'旧标题','小编','正文','新闻');");
+        site.Sql("insert into news_tab (id,news_name,news_time,news_zz,news_content,news_lei) values (90,'旧标题','2026-01-01 10:00:00','小编','正文','新闻');");
         admin.Get("admin2006/news_edit.aspx?id=90");
         Assert.DoesNotContain("修改完成", admin.Click("Button1", new() { ["TextBox1"] = "" }));
         Assert.Equal("旧标题", site.Sql("select news_name from news_tab where id=90"));
