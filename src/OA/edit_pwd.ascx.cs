@@ -40,6 +40,24 @@ namespace solneren
 
 		private void Button1_Click(object sender, System.EventArgs e)
 		{
+			check_pwd(TextBox1,TextBox2,TextBox3,Response);
+			OleDbConnection objConnection=db2.CreateConnection();
+			objConnection.Open();
+			OleDbCommand cmd=new OleDbCommand("update users_tab set userpwd=? where username=? and userpwd=?",objConnection);
+			cmd.Parameters.AddWithValue("@userpwd",FormsAuthentication.HashPasswordForStoringInConfigFile(TextBox2.Text,"md5"));
+			cmd.Parameters.AddWithValue("@username",Request.Cookies["username"].Value);
+			cmd.Parameters.AddWithValue("@old_pwd",FormsAuthentication.HashPasswordForStoringInConfigFile(TextBox1.Text,"md5"));
+			int n=cmd.ExecuteNonQuery();
+			objConnection.Close();
+			if(n==0)
+				Response.Write("<script language='javascript'>alert('原密码错误!');history.back();</script>");
+			else
+				Response.Write("<script language='javascript'>alert('密码修改“成功”！');</script>");
+		}
+
+		//新密码的检查：填写完整、不含单引号、两次输入一致（get_pwd2 也用）
+		internal static void check_pwd(TextBox TextBox1,TextBox TextBox2,TextBox TextBox3,HttpResponse Response)
+		{
 			if(TextBox1.Text==""||TextBox2.Text=="")
 			{
 				Response.Write("<script language='javascript'>alert('请填写完整!!');history.back();</script>");
@@ -55,18 +73,6 @@ namespace solneren
 				Response.Write("<script language='javascript'>alert('两次输入的新密码不一致！');history.back();</script>");
 				Response.End();
 			}
-			OleDbConnection objConnection=db2.CreateConnection();
-			objConnection.Open();
-			OleDbCommand cmd=new OleDbCommand("update users_tab set userpwd=? where username=? and userpwd=?",objConnection);
-			cmd.Parameters.AddWithValue("@userpwd",FormsAuthentication.HashPasswordForStoringInConfigFile(TextBox2.Text,"md5"));
-			cmd.Parameters.AddWithValue("@username",Request.Cookies["username"].Value);
-			cmd.Parameters.AddWithValue("@old_pwd",FormsAuthentication.HashPasswordForStoringInConfigFile(TextBox1.Text,"md5"));
-			int n=cmd.ExecuteNonQuery();
-			objConnection.Close();
-			if(n==0)
-				Response.Write("<script language='javascript'>alert('原密码错误!');history.back();</script>");
-			else
-				Response.Write("<script language='javascript'>alert('密码修改“成功”！');</script>");
 		}
 	}
 }

@@ -40,21 +40,7 @@ namespace solneren
 
 		private void Button1_Click(object sender, System.EventArgs e)
 		{
-			if(TextBox1.Text==""||TextBox2.Text=="")
-			{
-				Response.Write("<script language='javascript'>alert('请填写完整!!');history.back();</script>");
-				Response.End();
-			}
-			if(TextBox2.Text.IndexOf("'")>=0)
-			{
-				Response.Write("<script language='javascript'>alert('输入的内容含有非法字符，“单引号”');history.back();</script>");
-				Response.End();
-			}
-			if(TextBox2.Text!=TextBox3.Text)
-			{
-				Response.Write("<script language='javascript'>alert('两次输入的新密码不一致！');history.back();</script>");
-				Response.End();
-			}
+			edit_pwd.check_pwd(TextBox1,TextBox2,TextBox3,Response);
 			OleDbConnection objConnection=db2.CreateConnection();
 			objConnection.Open();
 			OleDbCommand cmd=new OleDbCommand("update users_tab set userpwd=? where username=? and u_tel=?",objConnection);
