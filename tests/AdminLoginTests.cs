@@ -36,4 +36,15 @@ public class AdminLoginTests : IClassFixture<Site>
         Assert.Contains("用户名或密码错误", browser.Html);
         Assert.Null(browser.Cookie("admin_user"));
     }
+
+    // The values a head-office admin's and a member's log-in write, set by the browser itself, log nobody in.
+    [Fact]
+    public void CookiesTheBrowserSetsItselfAreRefused()
+    {
+        var browser = site.Browser();
+        foreach (var (name, value) in new[] { ("admin_user", "yes"), ("admin_lei", "0"), ("admin_limit", "总店长"), ("admin_manage", "01|02|03|04|05|08|09|10|11|12|13|14|15|16|ly"), ("username", "member") })
+            browser.Cookies.Add(new Uri(site.BaseUrl), new System.Net.Cookie(name, System.Text.Encoding.Latin1.GetString(System.Text.Encoding.UTF8.GetBytes(value))));
+        Assert.Contains("请先登陆", browser.Get("admin2006/main.aspx"));
+        Assert.Contains("没有登陆", browser.Get("user_index.aspx"));
+    }
 }
