@@ -122,7 +122,9 @@ public class ContentTests : IClassFixture<Site>
     public void OneClickRestoreBringsBackTheShippedDatabase()
     {
         site.Sql("update set_all set web_name='改过的网站' where id=1;");
-        site.Browser().Get("admin2006/back.aspx?back=solneren");
+        Assert.Contains("请先登陆", site.Browser().Get("admin2006/back.aspx?back=solneren"));
+        Assert.Equal("改过的网站", site.Sql("select web_name from set_all"));
+        AdminLoginTests.Login(site).Get("admin2006/back.aspx?back=solneren");
         Assert.Equal("索伦订餐", site.Sql("select web_name from set_all"));
     }
 
@@ -157,6 +159,8 @@ public class ContentTests : IClassFixture<Site>
         site.Sql("insert into admin_tab (admin_name,admin_pwd,admin_limit,admin_manage,admin_lei) values ('dian','21232F297A57A5A743894A0E4A801FC3','一店','01',1);");
         var manager = AdminLoginTests.Login(site, "dian", "admin");
         Assert.Contains("只能管理订单", manager.Get("admin2006/menu_manage.aspx?lei=kuaican"));
+        Assert.Contains("只能管理订单", manager.Get("admin2006/menu_manage1.aspx"));
+        Assert.Contains("请先登陆", site.Browser().Get("admin2006/menu_manage1.aspx"));
         Assert.Contains("权限不够", manager.Get("admin2006/news_manage.aspx?lei=news"));
         Assert.Contains("请先登陆", site.Browser().Get("admin2006/database.aspx"));
     }

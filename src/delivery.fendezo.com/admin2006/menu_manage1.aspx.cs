@@ -18,6 +18,24 @@ namespace solneren.admin2006
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Request.Cookies["admin_user"]==null || Request.Cookies["admin_user"].Value=="no"){	
+				Response.Cookies["admin_user"].Value="no";
+				Response.Write("<script language='javascript'>alert('您还没有登陆,请先登陆！');window.location.href='./login.aspx';</script>");
+				Response.End();
+			}
+			if(Request.Cookies["admin_lei"]==null || Request.Cookies["admin_lei"].Value=="no"){
+				Response.Write("<script language='javascript'>alert('您还没有登陆,请先登陆！');window.location.href='./login.aspx';</script>");
+				Response.End();
+			}
+			else
+			{
+				string admin_lei=Request.Cookies["admin_lei"].Value;
+				if(admin_lei != "0")
+				{
+					Response.Write("<script language='javascript'> window.alert('对不起！您的权限不够，只能管理订单！');history.back();</script>");
+					Response.End();
+				}
+			}
 			if(!IsPostBack)
 			{
 				string sq="select * from veg_tab";

@@ -16,6 +16,31 @@ namespace solneren.admin2006
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			//判断是否已登陆
+			if(Request.Cookies["admin_user"]==null || Request.Cookies["admin_user"].Value=="no")
+			{
+				//写入cookies 准备一个验证值
+				Response.Cookies["admin_user"].Value="no";
+				Response.Write("<script language='javascript'>alert('您还没有登陆,请先登陆！');window.location.href='./login.aspx';</script>");
+				Response.End();
+			}
+			//判断栏目编号，查找是否有权限
+			string mark="16";
+			if(mark!="no")
+			{
+				if(Request.Cookies["admin_manage"]==null || Request.Cookies["admin_manage"].Value=="no")
+				{
+					Response.Write("<script language='javascript'>alert('您还没有登陆,请先登陆！');window.location.href='./login.aspx';</script>");
+					Response.End();
+				}
+				string re=Request.Cookies["admin_manage"].Value;
+				if(re.IndexOf(mark,0)<0)
+				{
+					Response.Write("<script language='javascript'> window.alert('对不起！您的权限不够，请与管理员联系！');history.back();</script>");
+					Response.End();
+				}
+
+			}
 			// 在此处放置用户代码以初始化页面
 			if(!IsPostBack)
 			{
