@@ -82,7 +82,7 @@ namespace solneren.admin2006
 			string base_path=HttpContext.Current.Server.MapPath("../database/");
 			if(delete_id!=null)
 			{
-				delete_name=base_path+delete_name;
+				delete_name=base_path+Path.GetFileName(delete_name);
 				db3.delectRow("base_tab","id",delete_id);
 				File.Delete(delete_name);
 			}
@@ -116,7 +116,7 @@ namespace solneren.admin2006
 				}
 				if(action=="upbase")//还原
 				{
-					string name=Request.QueryString["up_name"];
+					string name=Path.GetFileName(Request.QueryString["up_name"]);
 					if(File.Exists(base_path+name))
 					{
 						File.Delete(base_path+"solneren.aspx");
