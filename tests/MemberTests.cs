@@ -233,5 +233,7 @@ public class MemberCentreTests : IClassFixture<Site>
     {
         Assert.Contains("上传文件的文件名：b.gif", Upload("FileUp/FileUp.aspx", "File1", "b.gif", new() { ["UploadButton"] = "上传" }));
         Assert.True(File.Exists(Path.Combine(site.Root, "FileUp/images/b.gif")));
+        Assert.Contains("格式不正确", Upload("FileUp/FileUp.aspx", "File1", "b.aspx", new() { ["UploadButton"] = "上传" }));
+        Assert.False(File.Exists(Path.Combine(site.Root, "FileUp/images/b.aspx")));
     }
 }

@@ -53,6 +53,10 @@ namespace solneren
 					string fileFullName = System.IO.Path.GetFileName(postedFile.FileName);
 					if (fileFullName != ""){
 						string fileExt = System.IO.Path.GetExtension(fileFullName);
+						if (fileExt.ToLower() != ".gif" && fileExt.ToLower() != ".jpg"){
+							strBuilder.Append("文件“" + fileFullName + "”的格式不正确，请选择gif或jpg格式的图片！<br><hr>");
+							continue;
+						}
 
 						strBuilder.Append("上传的文件类型：" + postedFile.ContentType.ToString() + "<br>");
 						strBuilder.Append("客户端文件地址：" + postedFile.FileName + "<br>");
