@@ -25,10 +25,14 @@ public class ContentTests : IClassFixture<Site>
             Assert.Contains("已修改完成", admin.Html);
             Assert.Contains("新" + lei, admin.Get($"admin2006/menu_manage.aspx?lei={lei}&search_str=" + Uri.EscapeDataString("新" + lei)));
             Assert.DoesNotContain("新" + lei, admin.Get($"admin2006/menu_manage.aspx?lei={lei}&search_str=none"));
+            Assert.Contains("新" + lei, admin.Get("admin2006/menu_manage.aspx?search_str=" + Uri.EscapeDataString("新" + lei)));
             Assert.Contains("新" + lei, visitor.Get(menu));
             admin.Get($"admin2006/menu_manage.aspx?lei={lei}&delete_id={id}");
             Assert.DoesNotContain("新" + lei, visitor.Get(menu));
         }
+        string html = admin.Get("admin2006/menu_manage.aspx?lei=kuaican&search_str=" + Uri.EscapeDataString("A'B&C"));
+        Assert.Contains(@"gogo('kuaican','A\u0027B&C')", html);
+        Assert.Contains("search_str=A%27B%26C&amp;lei=kuaican", html);
     }
 
     [Fact]
@@ -47,10 +51,14 @@ public class ContentTests : IClassFixture<Site>
             admin.Click("Button1", new() { ["TextBox1"] = "改过" + lei });
             Assert.Contains("修改完成", admin.Html);
             Assert.Contains("改过" + lei, admin.Get($"admin2006/news_manage.aspx?lei={lei}&search_str=" + Uri.EscapeDataString("改过")));
+            Assert.Contains("改过" + lei, admin.Get("admin2006/news_manage.aspx?search_str=" + Uri.EscapeDataString("改过")));
             Assert.Contains("改过" + lei, visitor.Get(page));
             admin.Get($"admin2006/news_manage.aspx?lei={lei}&delete_id={id}");
             Assert.DoesNotContain("改过" + lei, visitor.Get(page));
         }
+        string html = admin.Get("admin2006/news_manage.aspx?lei=news&search_str=" + Uri.EscapeDataString("A'B&C"));
+        Assert.Contains(@"gogo('news','A\u0027B&C')", html);
+        Assert.Contains("search_str=A%27B%26C&amp;lei=news", html);
     }
 
     [Fact]

@@ -22,7 +22,7 @@ function add_go(){window.location.href='kuaican_add.aspx?lei=<%= Server.UrlEncod
 <td><%# DataBinder.Eval(Container.DataItem,"veg_price") %></td><td><%# DataBinder.Eval(Container.DataItem,"veg_lei") %></td>
 <td><%# DataBinder.Eval(Container.DataItem,"sort_num") %></td>
 <td><a href="veg_edit.aspx?id=<%# DataBinder.Eval(Container.DataItem,"id") %>">修改</a>
-<a href="javascript:<%# delete_id(DataBinder.Eval(Container.DataItem,"id").ToString()) %>">删除</a></td></tr></ItemTemplate>
+<a href="javascript:<%# Server.HtmlEncode(delete_id(DataBinder.Eval(Container.DataItem,"id").ToString()).Replace("%","%25")) %>">删除</a></td></tr></ItemTemplate>
 <FooterTemplate></table></FooterTemplate>
 </asp:Repeater>
 第<asp:Label id="lbCurrentPage" runat="server"></asp:Label>页 共<asp:Label id="lbTotalPage" runat="server"></asp:Label>页

@@ -22,7 +22,7 @@ function add_go(){window.location.href='news_add.aspx?lei=<%= Server.UrlEncode(R
 <td><%# DataBinder.Eval(Container.DataItem,"news_zz") %></td><td><%# DataBinder.Eval(Container.DataItem,"news_time") %></td>
 <td><%# DataBinder.Eval(Container.DataItem,"sort_num") %></td>
 <td><a href="news_edit.aspx?id=<%# DataBinder.Eval(Container.DataItem,"id") %>">修改</a>
-<a href="javascript:<%# delete_id(DataBinder.Eval(Container.DataItem,"id").ToString()) %>">删除</a></td></tr></ItemTemplate>
+<a href="javascript:<%# Server.HtmlEncode(delete_id(DataBinder.Eval(Container.DataItem,"id").ToString()).Replace("%","%25")) %>">删除</a></td></tr></ItemTemplate>
 <FooterTemplate></table></FooterTemplate>
 </asp:Repeater>
 第<asp:Label id="lbCurrentPage" runat="server"></asp:Label>页 共<asp:Label id="lbTotalPage" runat="server"></asp:Label>页

@@ -112,7 +112,7 @@ Response.End();
 				}
 				else
 				{
-					lei="";
+					lei=" where 1=1 ";
 				}
 				string ddid=Request.QueryString["delete_id"];
 				if(ddid!=null)
@@ -158,8 +158,8 @@ Response.End();
 			DataSet ds = new DataSet();
 			Repeater.Fill(ds);
 			lbTotalPage.Text=Convert.ToString (PageCount); 
-			hlkFirstPage.NavigateUrl="?ToPage=1"+"&search_str="+search_str2+"&lei="+lei2; 
-			hlkLastPage.NavigateUrl="?ToPage="+PageCount+"&search_str="+search_str2+"&lei="+lei2; 
+			hlkFirstPage.NavigateUrl="?ToPage=1"+"&search_str="+HttpUtility.UrlEncode(search_str2)+"&lei="+lei2; 
+			hlkLastPage.NavigateUrl="?ToPage="+PageCount+"&search_str="+HttpUtility.UrlEncode(search_str2)+"&lei="+lei2; 
 			lbCurrentPage.Text = Convert.ToString (showpage); 
 			pagenum=Convert.ToString (showpage);
 			if(showpage<=1)
@@ -169,7 +169,7 @@ Response.End();
 			else
 			{
 				hlkPrevPage.Enabled=true;  
-				hlkPrevPage.NavigateUrl="?ToPage="+(ToPage-1)+"&search_str="+search_str2+"&lei="+lei2; 
+				hlkPrevPage.NavigateUrl="?ToPage="+(ToPage-1)+"&search_str="+HttpUtility.UrlEncode(search_str2)+"&lei="+lei2; 
 			}
 			if(showpage>=PageCount) 
 			{hlkNextPage.Enabled=false; 
@@ -178,7 +178,7 @@ Response.End();
 			else
 			{
 				hlkNextPage.Enabled=true; 
-				hlkNextPage.NavigateUrl="?ToPage="+(ToPage+1)+"&search_str="+search_str2+"&lei="+lei2; 
+				hlkNextPage.NavigateUrl="?ToPage="+(ToPage+1)+"&search_str="+HttpUtility.UrlEncode(search_str2)+"&lei="+lei2; 
 			}
 			Repeater1.DataSource=ds.Tables[0].DefaultView;
 			Repeater1.DataBind();
@@ -205,16 +205,16 @@ Response.End();
 		#endregion
 		public string delete_id(string idStr)
 		{
-			return "gogo3('"+idStr+"','"+pagenum+"','"+search_str2+"','"+lei2+"');";
+			return "gogo3('"+idStr+"','"+pagenum+"','"+HttpUtility.JavaScriptStringEncode(search_str2)+"','"+HttpUtility.JavaScriptStringEncode(lei2)+"');";
 
 		}
 		public string search_strFUN()
 		{
-			return "gogo2('"+lei2+"');";
+			return "gogo2('"+HttpUtility.JavaScriptStringEncode(lei2)+"');";
 		}
 		public string gogo_strFUN()
 		{
-			return "gogo('"+lei2+"','"+search_str2+"');";
+			return "gogo('"+HttpUtility.JavaScriptStringEncode(lei2)+"','"+HttpUtility.JavaScriptStringEncode(search_str2)+"');";
 		}
 		
 	}

@@ -114,7 +114,7 @@ namespace solneren.admin2006
 				}
 				else
 				{
-					 lei = "";
+					 lei = " where 1=1";
 				}
 				string delete_id = Request.QueryString["delete_id"];
 				if (delete_id != null)
@@ -180,8 +180,8 @@ namespace solneren.admin2006
 
 			lbTotalPage.Text=Convert.ToString(totalPageCount);
 
-			hlkFirstPage.NavigateUrl = "?ToPage=1" + "&search_str=" + search_str2 + "&lei=" + lei2;
-			hlkLastPage.NavigateUrl = "?ToPage=" + totalPageCount + "&search_str=" + search_str2 + "&lei=" + lei2;
+			hlkFirstPage.NavigateUrl = "?ToPage=1" + "&search_str=" + HttpUtility.UrlEncode(search_str2) + "&lei=" + lei2;
+			hlkLastPage.NavigateUrl = "?ToPage=" + totalPageCount + "&search_str=" + HttpUtility.UrlEncode(search_str2) + "&lei=" + lei2;
 			
 			lbCurrentPage.Text=Convert.ToString(CurrentPage);
 			pagenum = Convert.ToString(CurrentPage);
@@ -193,7 +193,7 @@ namespace solneren.admin2006
 			else
 			{
 				hlkPrevPage.Enabled = true;
-				hlkPrevPage.NavigateUrl = "?ToPage=" + (ToPage-1) + "&search_str=" + search_str2  + "&lei=" + lei2;
+				hlkPrevPage.NavigateUrl = "?ToPage=" + (ToPage-1) + "&search_str=" + HttpUtility.UrlEncode(search_str2)  + "&lei=" + lei2;
 			}
 			
 			if (CurrentPage>=totalPageCount)
@@ -204,7 +204,7 @@ namespace solneren.admin2006
 			else
 			{
 				hlkNextPage.Enabled = true;
-				hlkNextPage.NavigateUrl = "?ToPage=" + (ToPage+1) + "&search_str=" + search_str2  + "&lei=" + lei2;
+				hlkNextPage.NavigateUrl = "?ToPage=" + (ToPage+1) + "&search_str=" + HttpUtility.UrlEncode(search_str2)  + "&lei=" + lei2;
 			}
 
 			this.Repeater1.DataSource = ds.Tables[0].DefaultView;
@@ -240,17 +240,17 @@ namespace solneren.admin2006
 
 		public string delete_id(string idStr)
 		{
-			return "gogo3('" + idStr + "','" + pagenum + "','"+search_str2 + "','" + lei2 + "');";
+			return "gogo3('" + idStr + "','" + pagenum + "','"+HttpUtility.JavaScriptStringEncode(search_str2) + "','" + HttpUtility.JavaScriptStringEncode(lei2) + "');";
 		}
 
 		public string search_strFUN()
 		{
-			return "gogo2('" + lei2 + "');";
+			return "gogo2('" + HttpUtility.JavaScriptStringEncode(lei2) + "');";
 		}
 
 		public string gogo_strFUN()
 		{
-			return "gogo('" + lei2 + "','" + search_str2 + "');";
+			return "gogo('" + HttpUtility.JavaScriptStringEncode(lei2) + "','" + HttpUtility.JavaScriptStringEncode(search_str2) + "');";
 		}
 
 	}
