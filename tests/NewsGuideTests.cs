@@ -38,11 +38,11 @@ public class GuestBookTests : IClassFixture<Site>
     readonly Site site;
     public GuestBookTests(Site site) { this.site = site; }
 
-    Browser Post(string name, string content, bool hidden = false)
+    Browser Post(string name, string content, bool hidden = false, string email = "a@b.cn")
     {
         var browser = site.Browser();
         browser.Get("news.aspx?action=ly");
-        var fields = new Dictionary<string, string> { ["ctl00$txtUserName"] = name, ["ctl00$txtEmail"] = "a@b.cn", ["ctl00$txtContent"] = content };
+        var fields = new Dictionary<string, string> { ["ctl00$txtUserName"] = name, ["ctl00$txtEmail"] = email, ["ctl00$txtContent"] = content };
         if (hidden) fields["ctl00$chkIsHidden"] = "on";
         browser.Click("ctl00$btnSubmit", fields);
         return browser;
@@ -61,8 +61,9 @@ public class GuestBookTests : IClassFixture<Site>
     [Fact]
     public void PostedMessageAppearsNewestFirst()
     {
-        Post("小王", "第一条留言");
+        Post("小王", "第一条留言", email: "o'neil@b.cn");
         var browser = Post("小李", "第二条留言");
+        Assert.Contains("href='mailto:o&#39;neil@b.cn'", browser.Html);
         Assert.Equal("no", browser.Cookie("GuestBookAdmin"));
         Assert.True(browser.Html.IndexOf("第二条留言") < browser.Html.IndexOf("第一条留言"));
         Assert.Contains("小王", browser.Html);
@@ -89,6 +90,10 @@ public class GuestBookTests : IClassFixture<Site>
         string html = site.Browser().Get("news.aspx?action=ly");
         Assert.Contains("ctl00_RequiredFieldValidator1.controltovalidate = \"ctl00_txtUserName\"", html);
         Assert.Contains("ctl00_valContent1.controltovalidate = \"ctl00_txtContent\"", html);
+        var browser = site.Browser();
+        browser.Get("news.aspx?action=ly");
+        browser.Click("ctl00$btnSubmit", new() { ["ctl00$txtUserName"] = "小孙", ["ctl00$txtEmail"] = "a@b.cn", ["ctl00$txtQQ"] = "qq号", ["ctl00$txtContent"] = "QQ写错了" });
+        Assert.Equal("", Id("QQ写错了"));
     }
 
     [Fact]

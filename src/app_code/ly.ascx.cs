@@ -156,6 +156,7 @@ namespace solneren
 
 		private void btnSubmit_Click(object sender, System.EventArgs e)
 		{
+			if(!Page.IsValid) return;
 			GuestBook GuestBookIns=new GuestBook();
 			GuestBookIns.UserName=Server.HtmlEncode(txtUserName.Text);
 			GuestBookIns.Email=txtEmail.Text;
@@ -192,6 +193,7 @@ namespace solneren
 		{
 			if(PostMessage.Length>4)
 			{
+				PostMessage=Server.HtmlEncode(PostMessage);
 				switch (PostType)
 				{
 					case "email":
