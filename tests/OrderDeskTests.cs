@@ -119,6 +119,12 @@ public class OrderDeskTests : IClassFixture<Site>
         Assert.Contains(">7007<", all);
         Assert.DoesNotContain(">7008<", all);
         Assert.Contains("您越权了", manager.Get("admin2006/order.aspx?shop_id=北门店"));
+        // another store's order, by its id or number through his own store's links, is left as it is
+        string other = site.Sql("select id from order_tab where ord_num='7008' and ord_state>0;");
+        foreach (var change in new[] { $"id={other}&orderState=3", $"id={other}&sender_name=xm", "action=del&ord_num=7008", "action=x&ord_num=7007" })
+            manager.Get("admin2006/order.aspx?shop_id=西门店&" + change);
+        Assert.Equal("1|未分配|3", site.Sql("select ord_state, sender_name, (select count(*) from order_tab where ord_num='7008') from order_tab where id=" + other));
+        Assert.Equal("3", site.Sql("select count(*) from order_tab where ord_num='7007';"));
         Assert.Contains("权限不够", manager.Get("admin2006/check_admin.aspx?manage_str=09"));
         var unassigned = AdminLoginTests.Login(site, "dfp");
         Assert.Contains("您的辖下没有分店可管理", unassigned.Get("admin2006/main.aspx"));

@@ -91,7 +91,7 @@ namespace solneren.admin2006
 			}
 
 			
-			if(Request.QueryString["action"]!=null&&Request.QueryString["ord_num"]!=null)
+			if(Request.QueryString["action"]=="del"&&Request.QueryString["ord_num"]!=null&&own_order("ord_num",Request.QueryString["ord_num"]))
 			{
 				//取消订单及订单号等于采集值才能取消订单，和退还顾客积分
 				string Temp="";
@@ -144,7 +144,7 @@ namespace solneren.admin2006
 				}
 			string tp_o=Request["orderState"];
 			string tp_id=Request["id"];
-			if(tp_o!=null&&tp_id!=null)
+			if(tp_o!=null&&tp_id!=null&&own_order("id",tp_id))
 			{
 				//为了求的cpu的提高继续在取一次值，经常会有两次采集一样的值，但是状态不同
 				string Temp="";
@@ -195,7 +195,7 @@ namespace solneren.admin2006
 
 			string sender_name_tp=Request["sender_name"];
 			string id_tp=Request["id"];
-			if(sender_name_tp!=null&&id_tp!=null)
+			if(sender_name_tp!=null&&id_tp!=null&&own_order("id",id_tp))
 				db.UpdateColum("sender_name",sender_name_tp,"order_tab","id",id_tp);
 
 
@@ -391,5 +391,20 @@ namespace solneren.admin2006
 		}
 
 		//分页绑定结束
+
+		//总店长可以管理所有订单，店长只能管理本店的订单
+		private bool own_order(string colum,string colum_value)
+		{
+			if(Request.Cookies["admin_limit"].Value=="总店长")
+				return true;
+			OleDbConnection myconn=db.CreateConnection();
+			myconn.Open();
+			OleDbCommand mycomm=new OleDbCommand("select count(id) from order_tab where "+colum+"=? and shop_id=?",myconn);
+			mycomm.Parameters.AddWithValue("?",colum_value);
+			mycomm.Parameters.AddWithValue("?",Request.Cookies["admin_limit"].Value);
+			int num=Convert.ToInt32(mycomm.ExecuteScalar());
+			myconn.Close();
+			return num>0;
+		}
 	}
 }
