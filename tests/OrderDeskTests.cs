@@ -1,4 +1,5 @@
 using System.Text.RegularExpressions;
+using System.Web;
 
 namespace solneren.Tests;
 
@@ -32,7 +33,7 @@ public class OrderDeskTests : IClassFixture<Site>
         foreach (var frame in new[] { "top.aspx", "menu.aspx", "main.aspx" }) Assert.Contains($"src=\"{frame}\"", admin.Html);
         Assert.Contains("总店长", admin.Get("admin2006/top.aspx"));
         foreach (var page in new[] { "allorders.aspx", "stores.aspx", "statistics1.aspx", "logout.aspx" }) Assert.Contains(page, admin.Get("admin2006/menu.aspx"));
-        Assert.Contains("order.aspx?shop_id=所有订单", admin.Get("admin2006/main.aspx"));
+        Assert.Contains("order.aspx?shop_id=" + HttpUtility.UrlEncode("所有订单"), admin.Get("admin2006/main.aspx"));
     }
 
     [Fact]
@@ -48,13 +49,16 @@ public class OrderDeskTests : IClassFixture<Site>
     public void BoardArrangesAssignsASenderAndCompletesTheOrder()
     {
         Order("7002", "中山店");
-        site.Sql("insert into sender_tab (sender_name,store_name) values ('老王','中山店'); update users_tab set u_cent=0 where username='member';");
+        site.Sql("insert into sender_tab (sender_name,store_name) values ('老王','中山店'), ('A&B','中山店'); update users_tab set u_cent=0 where username='member';");
         var admin = AdminLoginTests.Login(site);
         Board(admin);
         string id = site.Sql("select id from order_tab where ord_num='7002' and ord_state>0;");
         string Link(string end) => Regex.Match(admin.Html, $"value='\\./(order\\.aspx\\?[^']*&id={id}&{end})'").Groups[1].Value;
         admin.Get("admin2006/" + Link("orderState=2"));
-        admin.Get("admin2006/" + Link("sender_name=老王"));
+        Assert.Contains(">A&amp;B</option>", admin.Html);
+        admin.Get("admin2006/" + Link("sender_name=" + HttpUtility.UrlEncode("A&B")));
+        Assert.Equal("2|A&B", site.Sql("select ord_state, sender_name from order_tab where id=" + id));
+        admin.Get("admin2006/" + Link("sender_name=" + HttpUtility.UrlEncode("老王")));
         Assert.Equal("2|老王", site.Sql("select ord_state, sender_name from order_tab where id=" + id));
         admin.Get("admin2006/" + Link("orderState=3"));
         Assert.Equal("3", site.Sql("select ord_state from order_tab where id=" + id));
@@ -125,6 +129,12 @@ public class OrderDeskTests : IClassFixture<Site>
             manager.Get("admin2006/order.aspx?shop_id=西门店&" + change);
         Assert.Equal("1|未分配|3", site.Sql("select ord_state, sender_name, (select count(*) from order_tab where ord_num='7008') from order_tab where id=" + other));
         Assert.Equal("3", site.Sql("select count(*) from order_tab where ord_num='7007';"));
+        // a store named with '&' has its board and its links
+        Order("7010", "南&北店");
+        site.Sql("insert into admin_tab (admin_name,admin_pwd,admin_limit,admin_manage,admin_lei) values ('nb','21232F297A57A5A743894A0E4A801FC3','南&北店','',1);");
+        var nb = AdminLoginTests.Login(site, "nb");
+        nb.Get("admin2006/" + Regex.Match(Board(nb), "value='\\./(order\\.aspx\\?[^']*&orderState=2)'").Groups[1].Value);
+        Assert.Equal("2", site.Sql("select ord_state from order_tab where ord_num='7010' and ord_state>0;"));
         Assert.Contains("权限不够", manager.Get("admin2006/check_admin.aspx?manage_str=09"));
         var unassigned = AdminLoginTests.Login(site, "dfp");
         Assert.Contains("您的辖下没有分店可管理", unassigned.Get("admin2006/main.aspx"));

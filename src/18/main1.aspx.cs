@@ -205,8 +205,8 @@ namespace solneren.admin2006
 			//输出总页数
 			lbTotalPage.Text = Convert.ToString(iPageCount);
 			//为导航超级连接赋值
-			hlkFirstPage.NavigateUrl = "./main.aspx?shop_id="+shop_id+"&toPage=1"+fond;
-			hlkLastPage.NavigateUrl = "./main.aspx?shop_id="+shop_id+"&toPage="+iPageCount+fond;
+			hlkFirstPage.NavigateUrl = "./main.aspx?shop_id="+HttpUtility.UrlEncode(shop_id)+"&toPage=1"+fond;
+			hlkLastPage.NavigateUrl = "./main.aspx?shop_id="+HttpUtility.UrlEncode(shop_id)+"&toPage="+iPageCount+fond;
 			//输出当前页
 			lbCurrentPage.Text = Convert.ToString(CurrentPage);
 			//如果当前页比第一页小的，让当前页为第一页，且上一页为不可点击状态
@@ -218,7 +218,7 @@ namespace solneren.admin2006
 			else
 			{
 				hlkPrevPage.Enabled = true;
-				hlkPrevPage.NavigateUrl = "./main.aspx?shop_id="+shop_id+"&toPage="+(ToPage-1)+fond;
+				hlkPrevPage.NavigateUrl = "./main.aspx?shop_id="+HttpUtility.UrlEncode(shop_id)+"&toPage="+(ToPage-1)+fond;
 			}
 
 
@@ -231,7 +231,7 @@ namespace solneren.admin2006
 			else
 			{
 				hlkNextPage.Enabled = true;
-				hlkNextPage.NavigateUrl = "./main.aspx?shop_id="+shop_id+"&toPage="+(ToPage+1)+fond;
+				hlkNextPage.NavigateUrl = "./main.aspx?shop_id="+HttpUtility.UrlEncode(shop_id)+"&toPage="+(ToPage+1)+fond;
 			}
 		
 			//获取当前页的数据
@@ -282,7 +282,7 @@ namespace solneren.admin2006
 			else
 				fond="&order_time="+order_time;
 
-			return "<iframe frameborder='0' name='main_order' width='100%' height='100%' src='./order.aspx?shop_id="+shop_id+"&toPage="+CurrentPage+fond+"' runat=server></iframe>";
+			return "<iframe frameborder='0' name='main_order' width='100%' height='100%' src='./order.aspx?shop_id="+HttpUtility.UrlEncode(shop_id)+"&toPage="+CurrentPage+fond+"' runat=server></iframe>";
 		}
 
 		private void DropDownList1_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -315,7 +315,7 @@ namespace solneren.admin2006
 					+"function MM_callJS(jsStr) { //v2.0\n"
 					+"var rong=document.getElementById(\"order_time\").value;\n"
 					+"var rong1=document.getElementById(\"DropDownList1\").options[document.getElementById(\"DropDownList1\").selectedIndex].value;\n"
-					+"eval(\"this.location='./main.aspx?shop_id=\"+rong1+\"&order_time=\"+rong+\"'\");\n"
+					+"eval(\"this.location='./main.aspx?shop_id=\"+encodeURIComponent(rong1)+\"&order_time=\"+rong+\"'\");\n"
 					+"}\n"
 					+"function gogo(jsStr) \n"
 					+"{ //v2.0\n"
@@ -323,7 +323,7 @@ namespace solneren.admin2006
 					+"var rong1=document.getElementById(\"DropDownList1\").options[document.getElementById(\"DropDownList1\").selectedIndex].value;\n"
 					+"if(document.getElementById(\"order_time\").value!=null){\n"
 					+"rong=rong+\"&order_time=\"+document.getElementById(\"order_time\").value;}\n"
-					+"eval(\"this.location='./main.aspx?shop_id=\"+rong1+\"&toPage=\"+rong+\"'\");}\n"
+					+"eval(\"this.location='./main.aspx?shop_id=\"+encodeURIComponent(rong1)+\"&toPage=\"+rong+\"'\");}\n"
 					+"//--></script>\n";
 			}
 			if(num_int==0)
@@ -332,14 +332,14 @@ namespace solneren.admin2006
 					+"<!--\n"
 					+"function MM_callJS(jsStr) { //v2.0\n"
 					+"var rong=document.getElementById(\"order_time\").value;\n"
-					+"eval(\"this.location='./main.aspx?shop_id="+shop_id+"&order_time=\"+rong+\"'\");\n"
+					+"eval(\"this.location='./main.aspx?shop_id="+HttpUtility.UrlEncode(shop_id)+"&order_time=\"+rong+\"'\");\n"
 					+"}\n"
 					+"function gogo(jsStr) \n"
 					+"{ //v2.0\n"
 					+"var rong=document.getElementById(\"toPage\").value;\n"
 					+"if(document.getElementById(\"order_time\").value!=null){\n"
 					+"rong=rong+\"&order_time=\"+document.getElementById(\"order_time\").value;}\n"
-					+"eval(\"this.location='./main.aspx?shop_id="+shop_id+"&toPage=\"+rong+\"'\");}\n"
+					+"eval(\"this.location='./main.aspx?shop_id="+HttpUtility.UrlEncode(shop_id)+"&toPage=\"+rong+\"'\");}\n"
 					+"//--></script>\n";
 			}
 

@@ -122,7 +122,7 @@ namespace solneren.admin2006
 				update_product1.Parameters.AddWithValue("?",Request.QueryString["ord_num"].ToString());
 				update_product1.ExecuteNonQuery();
 				myconn.Close();
-				Response.Redirect("./order.aspx?shop_id="+Request.QueryString["shop_id"].ToString()+"&topage="+Request.QueryString["toPage"]);
+				Response.Redirect("./order.aspx?shop_id="+HttpUtility.UrlEncode(Request.QueryString["shop_id"].ToString())+"&topage="+Request.QueryString["toPage"]);
 			}
 		
 			
@@ -140,7 +140,7 @@ namespace solneren.admin2006
 				{
 					shop_sql_str=" where  day(ord_time)=day(now()) and  ord_state>0 and shop_id=? ";
 					shop_param=Request.QueryString["shop_id"].ToString();
-					shop_id=Request.QueryString["shop_id"].ToString();
+					shop_id=HttpUtility.UrlEncode(Request.QueryString["shop_id"].ToString());//只用于链接
 				}
 			string tp_o=Request["orderState"];
 			string tp_id=Request["id"];
@@ -376,12 +376,12 @@ namespace solneren.admin2006
 			myAdapter.Fill(objDataSet,"rong");
 			DataTable DefaultView1 = objDataSet.Tables["rong"];
 			conn.Close();
-			String1=String1+"<option  value='./order.aspx?shop_id="+shop_id+"&toPage="+topages+"&id="+tab_id+"&sender_name="+sender_name+"'>"+sender_name+"</option> \n";
+			String1=String1+"<option  value='./order.aspx?shop_id="+shop_id+"&toPage="+topages+"&id="+tab_id+"&sender_name="+HttpUtility.UrlEncode(sender_name)+"'>"+HttpUtility.HtmlEncode(sender_name)+"</option> \n";
 			for (int i=0;i<DefaultView1.Rows.Count;i++)
 			{
                      
 				//用户名
-				String1=String1+"<option  value='./order.aspx?shop_id="+shop_id+"&toPage="+topages+"&id="+tab_id+"&sender_name="+DefaultView1.Rows[i].ItemArray[1].ToString()+"'>"+DefaultView1.Rows[i].ItemArray[1].ToString()+"</option>\n ";
+				String1=String1+"<option  value='./order.aspx?shop_id="+shop_id+"&toPage="+topages+"&id="+tab_id+"&sender_name="+HttpUtility.UrlEncode(DefaultView1.Rows[i].ItemArray[1].ToString())+"'>"+HttpUtility.HtmlEncode(DefaultView1.Rows[i].ItemArray[1].ToString())+"</option>\n ";
 														
 			}
 	
