@@ -140,7 +140,7 @@ namespace solneren.admin2006
 				DataSet objDataSet2 = new DataSet();
 				myAdapter2.Fill(objDataSet2);
 				returnvalue=returnvalue+"<tr  bgcolor='#FFFFFF'><td height='30' align='right' valign='right'>";
-				returnvalue=returnvalue+temp1;
+				returnvalue=returnvalue+HttpUtility.HtmlEncode(temp1);
 				returnvalue=returnvalue+"：</td><td align='left' valign='top'>";
    				string str1;
 				str1="Select Count(id)  From order_tab where user_name=? and ord_num=?";
@@ -153,7 +153,7 @@ namespace solneren.admin2006
 				int jia=0;
 				for (int j=0;j<iii;j++)
 				{
-					returnvalue=returnvalue+objDataSet2.Tables[0].Rows[j]["veg_name"].ToString()+"、";
+					returnvalue=returnvalue+HttpUtility.HtmlEncode(objDataSet2.Tables[0].Rows[j]["veg_name"].ToString())+"、";
 					jia=jia+Convert.ToInt32(objDataSet2.Tables[0].Rows[j]["veg_price"].ToString());
 				}
 			
