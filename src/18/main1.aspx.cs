@@ -235,10 +235,12 @@ namespace solneren.admin2006
 			}
 		
 			//获取当前页的数据
-			strSql = "Select Top 2 * From "+ strTable+" where ord_state>0 ";
+			strSql = "Select Top 2 * From "+ strTable+" "+shop_sql_str;
 
 			//绑定数据到Repeater1
 			OleDbDataAdapter objCmd1 = new OleDbDataAdapter(strSql,objConn);
+			if(shop_sql_str.IndexOf("?")>=0)
+				objCmd1.SelectCommand.Parameters.Add(new OleDbParameter("@shop_id",shop_id));
 			DataSet objDs = new DataSet();
 			objCmd1.Fill(objDs);
 			Repeater1.DataSource = objDs.Tables[0].DefaultView;
