@@ -48,15 +48,22 @@ public class CartTests : IClassFixture<Site>
     [Fact]
     public void CartAddsDishesRemovesALineAndGivesOneToADiner()
     {
-        site.Sql("insert into user_group (userid,user_name) values ('cart1','小明');");
+        site.Sql("insert into user_group (userid,user_name) values ('cart1','王<二>');" +
+                 "insert into order_temp (userid,veg_name,veg_price,user_name) values ('other1','可乐',8,'未选');");
         var b = Cart(site, "cart1");
         Assert.Contains("<span id=\"Label1\">8</span>", b.Html);
         var ids = Regex.Matches(b.Html, "deleteid=(\\d+)").Select(m => m.Groups[1].Value).ToList();
         Assert.Equal(2, ids.Count);
         b.Get("buyRecord.aspx?deleteid=" + ids[0]);
+        // Another member's cart line is neither removed nor given a diner.
+        string other = site.Sql("select id from order_temp where userid='other1';");
+        b.Get("buyRecord.aspx?deleteid=" + other);
+        b.Get($"buyRecord.aspx?orderid={other}&username_temp=x");
+        Assert.Equal("可乐|未选", site.Sql("select veg_name,user_name from order_temp where userid='other1';"));
         b.Get(WebUtility.HtmlDecode(Regex.Match(b.Html, "value='\\./([^']*username_temp=[^']*)'").Groups[1].Value));
-        Assert.Equal("鱼香肉丝|12|小明", site.Sql("select veg_name,veg_price,user_name from order_temp where userid='cart1';"));
-        Assert.Contains("<option>小明</option>", b.Html);
+        Assert.Equal("鱼香肉丝|12|王<二>", site.Sql("select veg_name,veg_price,user_name from order_temp where userid='cart1';"));
+        Assert.Contains("<option>王&lt;二&gt;</option>", b.Html);
+        Assert.Contains("<td>王&lt;二&gt;</td>", b.Get("orderRecord.aspx"));
     }
 
     [Fact]
@@ -155,9 +162,10 @@ public class MemberCentreTests : IClassFixture<Site>
     {
         var b = Members.New(site, "diner1");
         b.Get("user_index.aspx?action=edit_users");
-        b.Click(P + "Button1", new() { [P + "TextBox1"] = "小红" });
+        b.Click(P + "Button1", new() { [P + "TextBox1"] = "小<红>" });
         b.Click(P + "Button1", new() { [P + "TextBox1"] = "小刚" });
-        Assert.Equal("小红\n小刚", site.Sql("select user_name from user_group where userid='diner1';"));
+        Assert.Equal("小<红>\n小刚", site.Sql("select user_name from user_group where userid='diner1';"));
+        Assert.Contains("<td>小&lt;红&gt;</td>", b.Html);
         b.Get("user_index.aspx?action=edit_users&deleteid=" + Regex.Match(b.Html, "deleteid=(\\d+)").Groups[1].Value);
         Assert.Equal("小刚", site.Sql("select user_name from user_group where userid='diner1';"));
     }

@@ -2,7 +2,7 @@
 <table>
 <tr><td colspan="2">我的食客</td></tr>
 <asp:Repeater id="Repeater1" runat="server"><ItemTemplate>
-<tr><td><%# DataBinder.Eval(Container.DataItem,"user_name") %></td>
+<tr><td><%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"user_name").ToString()) %></td>
 <td><a href="./user_index.aspx?action=edit_users&deleteid=<%# DataBinder.Eval(Container.DataItem,"id") %>&#rong">删除</a></td></tr>
 </ItemTemplate></asp:Repeater>
 <tr><td>食客名字: <asp:TextBox id="TextBox1" runat="server"></asp:TextBox></td>

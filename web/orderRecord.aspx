@@ -7,7 +7,7 @@
 <Columns>
 <asp:BoundColumn DataField="veg_name" HeaderText="菜名"></asp:BoundColumn>
 <asp:BoundColumn DataField="veg_price" HeaderText="价格"></asp:BoundColumn>
-<asp:BoundColumn DataField="user_name" HeaderText="食客账户"></asp:BoundColumn>
+<asp:TemplateColumn HeaderText="食客账户"><ItemTemplate><%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"user_name").ToString()) %></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
 <a href="./buyRecord.aspx">修改餐车</a>

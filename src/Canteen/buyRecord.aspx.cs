@@ -33,18 +33,29 @@ namespace solneren
 				OleDbConnection	access_con=db2.CreateConnection();
 				access_con.Open();
 				
-				//删除数据
+				//删除数据（只删本人餐车中的）
 				string sql;	
 				string username=Request.Cookies["username"].Value;
 				string strvalue=Request.QueryString["deleteid"];
 				if(strvalue!=null)
-					db2.delectRow("order_temp","id",strvalue);
+				{
+					OleDbCommand del_command=new OleDbCommand("delete from order_temp where id=? and userid=?",access_con);
+					del_command.Parameters.AddWithValue("@id",strvalue);
+					del_command.Parameters.AddWithValue("@userid",username);
+					del_command.ExecuteNonQuery();
+				}
 
 				//修改“食客账户:”
 				string orderid=Request.QueryString["orderid"];
 				string username_temp=Request.QueryString["username_temp"];
 				if(orderid!=null&&username_temp!=null)
-					db2.UpdateColum("user_name",username_temp,"order_temp","id",orderid);//根据id属性修改user_name字段
+				{
+					OleDbCommand name_command=new OleDbCommand("update order_temp set user_name=? where id=? and userid=?",access_con);//根据id属性修改本人餐车的user_name字段
+					name_command.Parameters.AddWithValue("@user_name",username_temp);
+					name_command.Parameters.AddWithValue("@id",orderid);
+					name_command.Parameters.AddWithValue("@userid",username);
+					name_command.ExecuteNonQuery();
+				}
 				
 				//从“菜单页面”获取菜单号		
 				string num=Request.QueryString["num"];	
@@ -123,9 +134,9 @@ namespace solneren
 			DataSet my_dataset = new DataSet();
 			my_adapter.Fill(my_dataset,"rong");
 			DataTable my_table=my_dataset.Tables["rong"];
-			str_info+="<option>"+user_name+"</option> ";		
+			str_info+="<option>"+Server.HtmlEncode(user_name)+"</option> ";		
 			for(int i=0;i<my_table.Rows.Count;i++)
-				str_info+="<option value='./buyRecord.aspx?orderid="+orderid+"&username_temp="+my_table.Rows[i].ItemArray[2].ToString()+"'>"+my_table.Rows[i].ItemArray[2].ToString()+"</option> ";
+				str_info+="<option value='./buyRecord.aspx?orderid="+orderid+"&username_temp="+Server.HtmlEncode(Server.UrlEncode(my_table.Rows[i].ItemArray[2].ToString()))+"'>"+Server.HtmlEncode(my_table.Rows[i].ItemArray[2].ToString())+"</option> ";
 			access_con.Close();
 			return str_info;
 		}
