@@ -75,6 +75,7 @@ public class CartTests : IClassFixture<Site>
         Assert.Equal("2", site.Sql("select count(*) from order_tab where userid='cash1' and ord_state=0;"));
         Assert.Equal("", site.Sql("select * from order_temp where userid='cash1';"));
         Assert.Equal("一城|一路|一店", site.Sql("select u_city,u_road,store_name from users_tab where username='cash1';"));
+        Assert.Contains("<span id=\"Label2\">0</span>", b.Get("buyNext.aspx")); // the empty cart
     }
 
     [Fact]
@@ -121,6 +122,13 @@ public class CartTests : IClassFixture<Site>
         site.Sql("update order_tab set ord_state=2 where userid='change1' and ord_state>0;");
         Assert.Contains("无法修改订单内容", b.Get("user_index.aspx?action=edit_order&ord_num=" + num));
         Assert.Equal("no", b.Cookie("ord_num"));
+        // Arranged while it was being changed: refused, and its coins are not refunded.
+        site.Sql("update order_tab set ord_state=1 where userid='change1' and ord_state>0;");
+        b.Get("user_index.aspx?action=edit_order&ord_num=" + num);
+        b.Get("buyRecord.aspx?prodid=1&num=1");
+        site.Sql("update order_tab set ord_state=2 where userid='change1' and ord_state>0;");
+        Assert.Contains("无法修改订单内容", Checkout(b));
+        Assert.Equal("7", site.Sql("select u_money from users_tab where username='change1';"));
     }
 }
 

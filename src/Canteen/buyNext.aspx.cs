@@ -130,7 +130,8 @@ namespace solneren
 				//计算菜单合计价格
 				OleDbCommand my_command=new OleDbCommand("Select SUM(veg_price) From order_temp where userid=?",access_con);
 				my_command.Parameters.AddWithValue("@userid",username);
-				Label2.Text=Convert.ToInt32(my_command.ExecuteScalar()).ToString();
+				object sum_price=my_command.ExecuteScalar();//餐车为空时SUM返回空值，合计为0
+				Label2.Text=(sum_price==DBNull.Value?0:Convert.ToInt32(sum_price)).ToString();
 				
 				//当存在订单号且订单号不为“no”（即修改订单）时，首先要加钱，因为要修改订单所以每个人在修改下单要带上该用户先前多的钱
 				//从而防止餐币不出现透支情况。				
@@ -321,7 +322,12 @@ namespace solneren
 					access_con.Close();
 					Response.End();
 				}
-				if(cb_pay=="0")
+				OleDbCommand state_command=new OleDbCommand("Select ord_state From order_tab where ord_num=? and ord_state>0",access_con);
+				state_command.Parameters.AddWithValue("@ord_num",Request.Cookies["ord_num"].Value);
+				int state_now=Convert.ToInt32(state_command.ExecuteScalar());
+				if(state_now!=1&&state_now!=4)//订单状态不是1或4时不调整餐币，由下面的判断结束修改
+					;
+				else if(cb_pay=="0")
 					if(DropDownList6.SelectedItem.Text=="上门收费")
 						;
 					else
