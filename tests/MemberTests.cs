@@ -102,6 +102,12 @@ public class CartTests : IClassFixture<Site>
         Assert.Contains("没有分店供应", Checkout(b, city: ""));
         Assert.Equal("", site.Sql("select * from order_tab where userid='early1';"));
         Assert.Equal("2", site.Sql("select count(*) from order_temp where userid='early1';"));
+        // Back to the member's own blank city, which no store serves.
+        var c = Cart(site, "early2");
+        c.Get("buyNext.aspx");
+        c.PostBack("DropDownList2", fields: new() { ["DropDownList2"] = "一城" });
+        c.PostBack("DropDownList2", fields: new() { ["DropDownList2"] = "" });
+        Assert.Contains("没有分店供应", c.Click("ImageButton1", new() { ["DropDownList4"] = "24", ["DropDownList5"] = "00" }));
     }
 
     [Fact]
@@ -145,6 +151,9 @@ public class MemberCentreTests : IClassFixture<Site>
     {
         var b = Members.New(site, "prof1");
         b.Get("user_index.aspx?action=edit");
+        b.PostBack(P + "DropDownList1", fields: new() { [P + "DropDownList1"] = "一城" });
+        b.PostBack(P + "DropDownList1", fields: new() { [P + "DropDownList1"] = "" }); // back to the own blank city: no store
+        Assert.DoesNotContain(">一店</span>", b.Html);
         b.PostBack(P + "DropDownList1", fields: new() { [P + "DropDownList1"] = "一城" });
         Assert.Contains(">一店</span>", b.Html);
         b.Click(P + "ImageButton2", new() { [P + "TextBox1"] = "张三", [P + "TextBox2"] = "666", [P + "TextBox5"] = "3号" });

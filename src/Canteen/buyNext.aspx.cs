@@ -241,11 +241,14 @@ namespace solneren
 			//从DropDownList3的值显示分店的名称
 			OleDbCommand store_command=new OleDbCommand("select * from add_tab where add_city=? and add_road=?",access_con);
 			store_command.Parameters.AddWithValue("@add_city",DropDownList2.SelectedItem.Text);
-			store_command.Parameters.AddWithValue("@add_road",my_table.Rows[0].ItemArray[2].ToString());
+			store_command.Parameters.AddWithValue("@add_road",my_table.Rows.Count!=0?my_table.Rows[0].ItemArray[2].ToString():"");//该城市没有供应的地区时为空
 			OleDbDataAdapter my_adapter2=new OleDbDataAdapter(store_command);
 			my_adapter2.Fill(my_dataset,"rong2");
 			DataTable my_table1=my_dataset.Tables["rong2"];
-			Label1.Text=my_table1.Rows[0].ItemArray[3].ToString();
+			if(my_table1.Rows.Count!=0)
+				Label1.Text=my_table1.Rows[0].ItemArray[3].ToString();
+			else
+				Label1.Text="很抱歉，该地址已无分店供应！";
 			access_con.Close();
 		}
 
@@ -297,7 +300,7 @@ namespace solneren
 			string sql="select id from add_tab where add_city=? and  add_road=? and i_class is not null and i_class<>''";
 			OleDbCommand my_command=new OleDbCommand(sql,access_con);
 			my_command.Parameters.AddWithValue("@add_city",DropDownList2.SelectedItem.Text);
-			my_command.Parameters.AddWithValue("@add_road",DropDownList3.SelectedItem.Text);
+			my_command.Parameters.AddWithValue("@add_road",DropDownList3.SelectedValue);
 			OleDbDataReader my_reader=my_command.ExecuteReader();
 			if(my_reader.Read())
 				my_reader.Close();

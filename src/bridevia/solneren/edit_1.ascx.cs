@@ -111,10 +111,10 @@ namespace solneren
             mycmd = "select * from add_tab where add_city=? and add_road=?";
             System.Data.OleDb.OleDbDataAdapter myDataadapter2 = new System.Data.OleDb.OleDbDataAdapter(mycmd, myConnection);
             myDataadapter2.SelectCommand.Parameters.AddWithValue("@add_city", DropDownList1.SelectedItem.Text);
-            myDataadapter2.SelectCommand.Parameters.AddWithValue("@add_road", mydataTable1.Rows[0].ItemArray[2].ToString());
+            myDataadapter2.SelectCommand.Parameters.AddWithValue("@add_road", mydataTable1.Rows.Count != 0 ? mydataTable1.Rows[0].ItemArray[2].ToString() : "");//该城市没有供应的地区时为空
             myDataadapter2.Fill(myDataset, "rong2");
             DataTable mydataTable2 = myDataset.Tables["rong2"];
-            Label2.Text = mydataTable2.Rows[0].ItemArray[3].ToString();
+            Label2.Text = mydataTable2.Rows.Count != 0 ? mydataTable2.Rows[0].ItemArray[3].ToString() : "";//没有分店供应
             myConnection.Close();
         }
 
@@ -129,7 +129,7 @@ namespace solneren
             DataSet myDataset = new DataSet();
             myDataadapter2.Fill(myDataset, "rong1");
             DataTable mydataTable2 = myDataset.Tables["rong1"];
-            Label2.Text = mydataTable2.Rows[0].ItemArray[3].ToString();
+            Label2.Text = mydataTable2.Rows.Count != 0 ? mydataTable2.Rows[0].ItemArray[3].ToString() : "";//没有分店供应
             myConnection.Close();
         }
 
@@ -137,7 +137,7 @@ namespace solneren
         {
             string[] columns_array = { "u_intrue", "u_tel", "u_city", "u_road", "u_add", "store_name" };
             string[] columnvalue_array = { TextBox1.Text.ToString(), TextBox2.Text.ToString(), DropDownList1.SelectedItem.Text,
-             DropDownList2.SelectedItem.Text,TextBox5.Text,Label2.Text };
+             DropDownList2.SelectedValue,TextBox5.Text,Label2.Text };
             string mcookies = Request.Cookies["id_str"].Value;
             if (db2.updateRow(columns_array, columnvalue_array, "users_tab", "id", mcookies))
             {
