@@ -98,16 +98,22 @@ namespace solneren
 				
 				DR.Close();
 				
+				//先把卡标记为已使用，只有还“未使用”的卡才会被标记（同时充值同一张卡只有一次成功），标记成功后才充值
+			    sql="update cards_tab set use_user=?,use_store=?,use_time=now() where id="+id+" and use_user='未使用'";
+				OleDbCommand mycm3=new OleDbCommand(sql,mycn);
+				mycm3.Parameters.Add(new OleDbParameter("@use_user",Request.Cookies["username"].Value));
+				mycm3.Parameters.Add(new OleDbParameter("@use_store",Request.Cookies["store_name"]==null?"":Request.Cookies["store_name"].Value));//没有所属分店时为空
+				if(mycm3.ExecuteNonQuery()==0)
+				{
+					Response.Write("<script language='javascript'>alert('此卡已被使用，不能再次充值!');history.go(-1);</script>");
+					mycn.Close();
+					Response.End();
+				}
+				
 				sql="update users_tab set u_money=(u_money+"+u_money+") where username=?";
 				OleDbCommand mycm2=new OleDbCommand(sql,mycn);
 				mycm2.Parameters.Add(new OleDbParameter("@username",Request.Cookies["username"].Value));
 				mycm2.ExecuteNonQuery();
-				
-			    sql="update cards_tab set use_user=?,use_store=?,use_time=now() where id="+id;
-				OleDbCommand mycm3=new OleDbCommand(sql,mycn);
-				mycm3.Parameters.Add(new OleDbParameter("@use_user",Request.Cookies["username"].Value));
-				mycm3.Parameters.Add(new OleDbParameter("@use_store",Request.Cookies["store_name"].Value));
-				mycm3.ExecuteNonQuery();
 				
 	
 				Response.Cookies["u_money"].Value=Convert.ToString(Convert.ToInt32(Request.Cookies["u_money"].Value)+u_money);

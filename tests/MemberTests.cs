@@ -200,6 +200,13 @@ public class MemberCentreTests : IClassFixture<Site>
         Assert.Equal("此卡已被使用，不能再次充值!", Alert(b.Html));
         Assert.Equal("55", site.Sql("select u_money from users_tab where username='card1';"));
         Assert.Equal("card1", site.Sql("select use_user from cards_tab where card_num='C001';"));
+        // A member whose store_name cookie is gone.
+        site.Sql("insert into cards_tab (card_num,card_pwd,card_cb) values ('C002','pw',50);");
+        var c = Members.New(site, "card2");
+        foreach (Cookie k in c.Cookies.GetAllCookies()) if (k.Name == "store_name") k.Expired = true;
+        c.Get("user_index.aspx?action=card_use");
+        c.Click(P + "Button1", new() { [P + "TextBox1"] = "C002", [P + "TextBox2"] = "pw" });
+        Assert.Equal("50|card2", site.Sql("select u_money,use_user from users_tab, cards_tab where username='card2' and card_num='C002';"));
     }
 
     [Fact]

@@ -19,7 +19,9 @@ namespace solneren
             Label1.Text=Request.Cookies["username"].Value;
             Label2.Text=Request.Cookies["u_money"].Value;
             Label3.Text=Request.Cookies["u_cent"].Value;
-            if(Request.Cookies["store_name"].Value.Length>8)
+            if(Request.Cookies["store_name"]==null)//没有所属分店
+                Label5.Text="";
+            else if(Request.Cookies["store_name"].Value.Length>8)
                 Label5.Text=Request.Cookies["store_name"].Value.Remove(8,(Request.Cookies["store_name"].Value.Length-8)).ToString();
             else
                 Label5.Text=Request.Cookies["store_name"].Value.ToString();
