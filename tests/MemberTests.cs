@@ -235,6 +235,10 @@ public class MemberCentreTests : IClassFixture<Site>
         fields["ctl01$TextBox1"] = "555";
         Assert.Equal("密码已重新设置，请用新密码登陆！", Alert(b.Click("ctl01$Button1", fields)));
         Assert.Contains("登陆成功", PublicSiteTests.MemberLogin(site, "lost1", "abc123").Html);
+        Members.New(site, "王<二>");
+        b.Get("user_getpwd.aspx?user_name=" + WebUtility.UrlEncode("王<二>"));
+        Assert.Contains(">王&lt;二&gt;</span>", b.Html);
+        Assert.Equal("密码已重新设置，请用新密码登陆！", Alert(b.Click("ctl01$Button1", fields)));
     }
 
     // Posts a file through a page's form as a browser would (multipart, with the page's hidden fields).

@@ -22,7 +22,7 @@ namespace solneren
 			OleDbConnection objConnection=db2.CreateConnection();
 			objConnection.Open();
 			//删除食客
-			if(Request.QueryString["deleteid"]!=null)
+			if(isIdNum.IsID(Request.QueryString["deleteid"]))
 			{
 				OleDbCommand cmd=new OleDbCommand("delete from user_group where id=? and userid=?",objConnection);
 				cmd.Parameters.AddWithValue("@id",Request.QueryString["deleteid"]);

@@ -21,7 +21,7 @@ namespace solneren
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			Label1.Text=Request.QueryString["user_name"];
+			Label1.Text=Server.HtmlEncode(Request.QueryString["user_name"]);
 		}
 
 		#region Web 窗体设计器生成的代码
@@ -45,7 +45,7 @@ namespace solneren
 			objConnection.Open();
 			OleDbCommand cmd=new OleDbCommand("update users_tab set userpwd=? where username=? and u_tel=?",objConnection);
 			cmd.Parameters.AddWithValue("@userpwd",FormsAuthentication.HashPasswordForStoringInConfigFile(TextBox2.Text,"md5"));
-			cmd.Parameters.AddWithValue("@username",Label1.Text);
+			cmd.Parameters.AddWithValue("@username",Request.QueryString["user_name"]);
 			cmd.Parameters.AddWithValue("@u_tel",TextBox1.Text);
 			int n=cmd.ExecuteNonQuery();
 			objConnection.Close();

@@ -45,7 +45,7 @@ namespace solneren
 				cmd.Parameters.Add(new OleDbParameter("@Email",OleDbType.VarChar,50));
 				cmd.Parameters["@Email"].Value = p.Email;
 				cmd.Parameters.Add(new OleDbParameter("@AddTime",OleDbType.Date,8));
-				cmd.Parameters["@AddTime"].Value = DateTime.Now.ToLongTimeString();
+				cmd.Parameters["@AddTime"].Value = DateTime.Now;
 				cmd.Parameters.Add(new OleDbParameter("@Content",OleDbType.LongVarChar));
 				cmd.Parameters["@Content"].Value = p.Content;
 				cmd.Parameters.Add(new OleDbParameter("@IsHidden",OleDbType.Boolean));
