@@ -48,15 +48,22 @@ public class CartTests : IClassFixture<Site>
     [Fact]
     public void CartAddsDishesRemovesALineAndGivesOneToADiner()
     {
-        site.Sql("insert into user_group (userid,user_name) values ('cart1','小明');");
+        site.Sql("insert into user_group (userid,user_name) values ('cart1','王<二>');" +
+                 "insert into order_temp (userid,veg_name,veg_price,user_name) values ('other1','可乐',8,'未选');");
         var b = Cart(site, "cart1");
         Assert.Contains("<span id=\"Label1\">8</span>", b.Html);
         var ids = Regex.Matches(b.Html, "deleteid=(\\d+)").Select(m => m.Groups[1].Value).ToList();
         Assert.Equal(2, ids.Count);
         b.Get("buyRecord.aspx?deleteid=" + ids[0]);
+        // Another member's cart line is neither removed nor given a diner.
+        string other = site.Sql("select id from order_temp where userid='other1';");
+        b.Get("buyRecord.aspx?deleteid=" + other);
+        b.Get($"buyRecord.aspx?orderid={other}&username_temp=x");
+        Assert.Equal("可乐|未选", site.Sql("select veg_name,user_name from order_temp where userid='other1';"));
         b.Get(WebUtility.HtmlDecode(Regex.Match(b.Html, "value='\\./([^']*username_temp=[^']*)'").Groups[1].Value));
-        Assert.Equal("鱼香肉丝|12|小明", site.Sql("select veg_name,veg_price,user_name from order_temp where userid='cart1';"));
-        Assert.Contains("<option>小明</option>", b.Html);
+        Assert.Equal("鱼香肉丝|12|王<二>", site.Sql("select veg_name,veg_price,user_name from order_temp where userid='cart1';"));
+        Assert.Contains("<option>王&lt;二&gt;</option>", b.Html);
+        Assert.Contains("<td>王&lt;二&gt;</td>", b.Get("orderRecord.aspx"));
     }
 
     [Fact]
@@ -68,6 +75,7 @@ public class CartTests : IClassFixture<Site>
         Assert.Equal("2", site.Sql("select count(*) from order_tab where userid='cash1' and ord_state=0;"));
         Assert.Equal("", site.Sql("select * from order_temp where userid='cash1';"));
         Assert.Equal("一城|一路|一店", site.Sql("select u_city,u_road,store_name from users_tab where username='cash1';"));
+        Assert.Contains("<span id=\"Label2\">0</span>", b.Get("buyNext.aspx")); // the empty cart
     }
 
     [Fact]
@@ -94,6 +102,12 @@ public class CartTests : IClassFixture<Site>
         Assert.Contains("没有分店供应", Checkout(b, city: ""));
         Assert.Equal("", site.Sql("select * from order_tab where userid='early1';"));
         Assert.Equal("2", site.Sql("select count(*) from order_temp where userid='early1';"));
+        // Back to the member's own blank city, which no store serves.
+        var c = Cart(site, "early2");
+        c.Get("buyNext.aspx");
+        c.PostBack("DropDownList2", fields: new() { ["DropDownList2"] = "一城" });
+        c.PostBack("DropDownList2", fields: new() { ["DropDownList2"] = "" });
+        Assert.Contains("没有分店供应", c.Click("ImageButton1", new() { ["DropDownList4"] = "24", ["DropDownList5"] = "00" }));
     }
 
     [Fact]
@@ -114,6 +128,13 @@ public class CartTests : IClassFixture<Site>
         site.Sql("update order_tab set ord_state=2 where userid='change1' and ord_state>0;");
         Assert.Contains("无法修改订单内容", b.Get("user_index.aspx?action=edit_order&ord_num=" + num));
         Assert.Equal("no", b.Cookie("ord_num"));
+        // Arranged while it was being changed: refused, and its coins are not refunded.
+        site.Sql("update order_tab set ord_state=1 where userid='change1' and ord_state>0;");
+        b.Get("user_index.aspx?action=edit_order&ord_num=" + num);
+        b.Get("buyRecord.aspx?prodid=1&num=1");
+        site.Sql("update order_tab set ord_state=2 where userid='change1' and ord_state>0;");
+        Assert.Contains("无法修改订单内容", Checkout(b));
+        Assert.Equal("7", site.Sql("select u_money from users_tab where username='change1';"));
     }
 }
 
@@ -130,6 +151,9 @@ public class MemberCentreTests : IClassFixture<Site>
     {
         var b = Members.New(site, "prof1");
         b.Get("user_index.aspx?action=edit");
+        b.PostBack(P + "DropDownList1", fields: new() { [P + "DropDownList1"] = "一城" });
+        b.PostBack(P + "DropDownList1", fields: new() { [P + "DropDownList1"] = "" }); // back to the own blank city: no store
+        Assert.DoesNotContain(">一店</span>", b.Html);
         b.PostBack(P + "DropDownList1", fields: new() { [P + "DropDownList1"] = "一城" });
         Assert.Contains(">一店</span>", b.Html);
         b.Click(P + "ImageButton2", new() { [P + "TextBox1"] = "张三", [P + "TextBox2"] = "666", [P + "TextBox5"] = "3号" });
@@ -155,9 +179,10 @@ public class MemberCentreTests : IClassFixture<Site>
     {
         var b = Members.New(site, "diner1");
         b.Get("user_index.aspx?action=edit_users");
-        b.Click(P + "Button1", new() { [P + "TextBox1"] = "小红" });
+        b.Click(P + "Button1", new() { [P + "TextBox1"] = "小<红>" });
         b.Click(P + "Button1", new() { [P + "TextBox1"] = "小刚" });
-        Assert.Equal("小红\n小刚", site.Sql("select user_name from user_group where userid='diner1';"));
+        Assert.Equal("小<红>\n小刚", site.Sql("select user_name from user_group where userid='diner1';"));
+        Assert.Contains("<td>小&lt;红&gt;</td>", b.Html);
         b.Get("user_index.aspx?action=edit_users&deleteid=" + Regex.Match(b.Html, "deleteid=(\\d+)").Groups[1].Value);
         Assert.Equal("小刚", site.Sql("select user_name from user_group where userid='diner1';"));
     }
@@ -175,6 +200,13 @@ public class MemberCentreTests : IClassFixture<Site>
         Assert.Equal("此卡已被使用，不能再次充值!", Alert(b.Html));
         Assert.Equal("55", site.Sql("select u_money from users_tab where username='card1';"));
         Assert.Equal("card1", site.Sql("select use_user from cards_tab where card_num='C001';"));
+        // A member whose store_name cookie is gone.
+        site.Sql("insert into cards_tab (card_num,card_pwd,card_cb) values ('C002','pw',50);");
+        var c = Members.New(site, "card2");
+        foreach (Cookie k in c.Cookies.GetAllCookies()) if (k.Name == "store_name") k.Expired = true;
+        c.Get("user_index.aspx?action=card_use");
+        c.Click(P + "Button1", new() { [P + "TextBox1"] = "C002", [P + "TextBox2"] = "pw" });
+        Assert.Equal("50|card2", site.Sql("select u_money,use_user from users_tab, cards_tab where username='card2' and card_num='C002';"));
     }
 
     [Fact]
@@ -203,6 +235,10 @@ public class MemberCentreTests : IClassFixture<Site>
         fields["ctl01$TextBox1"] = "555";
         Assert.Equal("密码已重新设置，请用新密码登陆！", Alert(b.Click("ctl01$Button1", fields)));
         Assert.Contains("登陆成功", PublicSiteTests.MemberLogin(site, "lost1", "abc123").Html);
+        Members.New(site, "王<二>");
+        b.Get("user_getpwd.aspx?user_name=" + WebUtility.UrlEncode("王<二>"));
+        Assert.Contains(">王&lt;二&gt;</span>", b.Html);
+        Assert.Equal("密码已重新设置，请用新密码登陆！", Alert(b.Click("ctl01$Button1", fields)));
     }
 
     // Posts a file through a page's form as a browser would (multipart, with the page's hidden fields).

@@ -130,7 +130,8 @@ namespace solneren
 				//计算菜单合计价格
 				OleDbCommand my_command=new OleDbCommand("Select SUM(veg_price) From order_temp where userid=?",access_con);
 				my_command.Parameters.AddWithValue("@userid",username);
-				Label2.Text=Convert.ToInt32(my_command.ExecuteScalar()).ToString();
+				object sum_price=my_command.ExecuteScalar();//餐车为空时SUM返回空值，合计为0
+				Label2.Text=(sum_price==DBNull.Value?0:Convert.ToInt32(sum_price)).ToString();
 				
 				//当存在订单号且订单号不为“no”（即修改订单）时，首先要加钱，因为要修改订单所以每个人在修改下单要带上该用户先前多的钱
 				//从而防止餐币不出现透支情况。				
@@ -240,11 +241,14 @@ namespace solneren
 			//从DropDownList3的值显示分店的名称
 			OleDbCommand store_command=new OleDbCommand("select * from add_tab where add_city=? and add_road=?",access_con);
 			store_command.Parameters.AddWithValue("@add_city",DropDownList2.SelectedItem.Text);
-			store_command.Parameters.AddWithValue("@add_road",my_table.Rows[0].ItemArray[2].ToString());
+			store_command.Parameters.AddWithValue("@add_road",my_table.Rows.Count!=0?my_table.Rows[0].ItemArray[2].ToString():"");//该城市没有供应的地区时为空
 			OleDbDataAdapter my_adapter2=new OleDbDataAdapter(store_command);
 			my_adapter2.Fill(my_dataset,"rong2");
 			DataTable my_table1=my_dataset.Tables["rong2"];
-			Label1.Text=my_table1.Rows[0].ItemArray[3].ToString();
+			if(my_table1.Rows.Count!=0)
+				Label1.Text=my_table1.Rows[0].ItemArray[3].ToString();
+			else
+				Label1.Text="很抱歉，该地址已无分店供应！";
 			access_con.Close();
 		}
 
@@ -296,7 +300,7 @@ namespace solneren
 			string sql="select id from add_tab where add_city=? and  add_road=? and i_class is not null and i_class<>''";
 			OleDbCommand my_command=new OleDbCommand(sql,access_con);
 			my_command.Parameters.AddWithValue("@add_city",DropDownList2.SelectedItem.Text);
-			my_command.Parameters.AddWithValue("@add_road",DropDownList3.SelectedItem.Text);
+			my_command.Parameters.AddWithValue("@add_road",DropDownList3.SelectedValue);
 			OleDbDataReader my_reader=my_command.ExecuteReader();
 			if(my_reader.Read())
 				my_reader.Close();
@@ -321,7 +325,12 @@ namespace solneren
 					access_con.Close();
 					Response.End();
 				}
-				if(cb_pay=="0")
+				OleDbCommand state_command=new OleDbCommand("Select ord_state From order_tab where ord_num=? and ord_state>0",access_con);
+				state_command.Parameters.AddWithValue("@ord_num",Request.Cookies["ord_num"].Value);
+				int state_now=Convert.ToInt32(state_command.ExecuteScalar());
+				if(state_now!=1&&state_now!=4)//订单状态不是1或4时不调整餐币，由下面的判断结束修改
+					;
+				else if(cb_pay=="0")
 					if(DropDownList6.SelectedItem.Text=="上门收费")
 						;
 					else
