@@ -36,7 +36,7 @@ public class StoresTests : IClassFixture<Site>
 
     // The check box just before the text.
     static string Box(string html, string text) =>
-        Regex.Match(html, "type=\"checkbox\" name=\"([^\"]+)\" />(?:</td><td>)?" + text).Groups[1].Value;
+        Regex.Match(html, "type=\"checkbox\" name=\"([^\"]+)\" (?:checked=\"checked\" )?/>(?:</td><td>)?" + text).Groups[1].Value;
 
     [Fact]
     public void StoreIsAddedAndTheSixthIsRefused()
@@ -95,12 +95,13 @@ public class StoresTests : IClassFixture<Site>
     [Fact]
     public void StoreMenuIsTickedAndThePublicMenuOffersOnlyTickedDishes()
     {
-        site.Sql("insert into veg_tab (veg_name,veg_price,veg_lei,store_names) values ('炒饭甲',8,'快餐',''),('炒饭乙',9,'快餐','');");
+        site.Sql("insert into veg_tab (veg_name,veg_price,veg_lei,store_names) values ('炒饭甲',8,'快餐',''),('炒饭乙',9,'快餐',''),('炒饭丙',9,'快餐','新菜单店|');");
         var admin = AdminWithStore("菜单店");
         admin.Get("admin2006/store_menu.aspx");
-        admin.Click("Button1", new() { [Box(admin.Html, "炒饭甲")] = "on", ["DropDownList2"] = "菜单店" });
+        admin.Click("Button1", new() { [Box(admin.Html, "炒饭甲")] = "on", [Box(admin.Html, "炒饭丙")] = null, ["DropDownList2"] = "菜单店" });
         Assert.Contains("菜单已更新完成", admin.Html);
         Assert.Equal("菜单店|", site.Sql("select store_names from veg_tab where veg_name='炒饭甲';"));
+        Assert.Equal("新菜单店|", site.Sql("select store_names from veg_tab where veg_name='炒饭丙';"));
 
         site.Sql("update users_tab set store_name='菜单店' where username='member';");
         string home = PublicSiteTests.MemberLogin(site).Get("index.aspx");
@@ -113,7 +114,8 @@ public class StoresTests : IClassFixture<Site>
     {
         var admin = AdminWithStore("旧名店");
         site.Sql("update users_tab set store_name='旧名店' where username='member';" +
-            "insert into order_tab (userid,ord_num,ord_state,shop_id,veg_price,ord_time) values ('member','20261210001',1,'旧名店',20,datetime('now'));");
+            "insert into order_tab (userid,ord_num,ord_state,shop_id,veg_price,ord_time) values ('member','20261210001',1,'旧名店',20,datetime('now'));" +
+            "insert into veg_tab (veg_name,veg_price,veg_lei,store_names) values ('改名饭',8,'快餐','城旧名店|旧名店|城新名店|');");
         admin.Get("admin2006/store_edit.aspx");
         admin.PostBack(Link(admin.Html, "旧名店", "编辑"));
         admin.PostBack(Link(admin.Html, "旧名店", "更新"), fields: new() { [Inputs(admin.Html, "旧名店")[0]] = "新名店" });
@@ -121,7 +123,10 @@ public class StoresTests : IClassFixture<Site>
         var member = PublicSiteTests.MemberLogin(site);
         Assert.Contains("新名店", member.Get("user_index.aspx?action=edit"));
         Assert.Contains("新名店", Row(member.Get("user_index.aspx?action=edit_order"), "20261210001"));
-        site.Sql("delete from order_tab; update users_tab set store_name='' where username='member';");
+        Assert.Equal("城旧名店|新名店|城新名店|", site.Sql("select store_names from veg_tab where veg_name='改名饭';"));
+        admin.PostBack(Link(admin.Html, "新名店", "删除"));
+        Assert.Equal("城旧名店|城新名店|", site.Sql("select store_names from veg_tab where veg_name='改名饭';"));
+        site.Sql("delete from order_tab; delete from veg_tab where veg_name='改名饭'; update users_tab set store_name='' where username='member';");
     }
 
     [Fact]

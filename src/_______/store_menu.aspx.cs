@@ -262,7 +262,7 @@ namespace solneren.admin2006
 				else
 				{
 					if(Convert.ToInt32(myDataSet.Tables["add_tab"].Rows[j]["store_names"].ToString().IndexOf(limit_name))>=0)
-						myDataSet.Tables["add_tab"].Rows[j]["store_names"]=myDataSet.Tables["add_tab"].Rows[j]["store_names"].ToString().Replace(limit_name+"|","") ;
+						myDataSet.Tables["add_tab"].Rows[j]["store_names"]=("|"+myDataSet.Tables["add_tab"].Rows[j]["store_names"].ToString()).Replace("|"+limit_name+"|","|").Substring(1) ;
 				}
 			}
 			myCommand.Update(myDataSet,"add_tab");

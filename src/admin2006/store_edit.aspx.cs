@@ -228,7 +228,7 @@ namespace solneren.admin2006
 				Cmd_8.Parameters.Add(new OleDbParameter("@new_name",stra));
 				Cmd_8.Parameters.Add(new OleDbParameter("@old_name",del_str));
 				Cmd_8.ExecuteNonQuery();
-				//veg_tab
+				//veg_tab: store_names 是“店名|”相连的列表，前面补上“|”后只换整个店名
 				string str_veg="select * from veg_tab where store_names like ?";
 				OleDbDataAdapter Cmd_veg=new OleDbDataAdapter(str_veg,MyConnection);
 				Cmd_veg.SelectCommand.Parameters.Add(new OleDbParameter("@store_names","%"+del_str+"%"));
@@ -237,7 +237,7 @@ namespace solneren.admin2006
 				Cmd_veg.Fill(Ds_veg,"rong");		
 				for(int i=0;i<Ds_veg.Tables["rong"].Rows.Count;i++)
 				{
-					Ds_veg.Tables["rong"].Rows[i]["store_names"]=Ds_veg.Tables["rong"].Rows[i]["store_names"].ToString().Replace(del_str,stra);
+					Ds_veg.Tables["rong"].Rows[i]["store_names"]=("|"+Ds_veg.Tables["rong"].Rows[i]["store_names"].ToString()).Replace("|"+del_str+"|","|"+stra+"|").Substring(1);
 				}
 				Cmd_veg.Update(Ds_veg,"rong");		
 			}
@@ -332,7 +332,7 @@ namespace solneren.admin2006
 			Cmd_veg.Fill(temp_ds,"rong");		
 			for(int i=0;i<temp_ds.Tables["rong"].Rows.Count;i++)
 			{
-				temp_ds.Tables["rong"].Rows[i]["store_names"]=temp_ds.Tables["rong"].Rows[i]["store_names"].ToString().Replace(del_str,del_other);
+				temp_ds.Tables["rong"].Rows[i]["store_names"]=("|"+temp_ds.Tables["rong"].Rows[i]["store_names"].ToString()).Replace("|"+del_str,"|"+del_other).Substring(1);
 			}
 			Cmd_veg.Update(temp_ds,"rong");		
 
