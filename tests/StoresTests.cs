@@ -196,6 +196,7 @@ public class StoresTests : IClassFixture<Site>
         Assert.Matches("88.*66", Row(admin.Html, "member"));
         site.Sql("insert into user_group (userid,user_name) values ('member','小明');");
         Assert.Matches("(?s)88.*66.*小明", admin.Get("admin2006/userIfo.aspx?userid=member"));
+        Assert.DoesNotContain("小明", site.Browser().Get("admin2006/userIfo.aspx?userid=member"));
         var box = Regex.Replace(PublicSiteTests.MemberLogin(site).Get("index.aspx"), "<[^>]*>", "");
         Assert.Contains("餐币余额: 88", box);
         Assert.Contains("积分: 66", box);
