@@ -42,7 +42,9 @@ public class StoresTests : IClassFixture<Site>
     public void StoreIsAddedAndTheSixthIsRefused()
     {
         var admin = AdminWithStore("一号店");
-        foreach (var name in new[] { "二号店", "三号店", "四号店", "五号店" }) AddStore(admin, name);
+        foreach (var name in new[] { "二号店", "三号店", "Joe's" }) AddStore(admin, name);
+        Assert.Contains("新分店名为：“Joe\\u0027s”添加完成", admin.Html);
+        AddStore(admin, "五号店");
         Assert.Contains("五号店", admin.Html);
         AddStore(admin, "六号店");
         Assert.Contains("分店数量以达到上限", admin.Html);
@@ -90,6 +92,13 @@ public class StoresTests : IClassFixture<Site>
         Assert.DoesNotContain("东街", admin.Html);
         admin.Get($"admin2006/area.aspx?delete_id={city}&add_city=泉州&where_str=所有城市&ToPage=1");
         Assert.Equal("", site.Sql("select id from add_tab where add_city='泉州';"));
+
+        admin.Click("Button2", new() { ["TextBox2"] = "Xi'an" });
+        Assert.Contains("新分店名为：“Xi\\u0027an”添加完成", admin.Html);
+        admin.PostBack("DropDownList1", fields: new() { ["DropDownList1"] = "Xi'an" });
+        admin.Click("Button1", new() { ["TextBox1"] = "Road 1" });
+        Assert.Matches($"gogo3\\('{site.Sql("select id from add_tab where add_road='Road 1';")}','Xi\\\\u0027an','\\d+','Xi\\\\u0027an'\\);", admin.Html);
+        site.Sql("delete from add_tab where add_city='Xi''an';");
     }
 
     [Fact]

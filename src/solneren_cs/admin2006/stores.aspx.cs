@@ -266,7 +266,7 @@ namespace solneren.admin2006
 					{
 						if(TextBox1.Text.IndexOf(ds.Tables["rong1"].Rows[i]["qr_name"].ToString())>=0)
 						{
-							Response.Write("<script language='javascript'>alert('与已经存在分店名为“"+ds.Tables["rong1"].Rows[i]["qr_name"].ToString()+"”的名字相冲突！请您注意，不要使用已存在分店名的一部分名称，来给命名新分店。这样可能会产生错误！');history.go(-1);</script>");
+							Response.Write("<script language='javascript'>alert('与已经存在分店名为“"+HttpUtility.JavaScriptStringEncode(ds.Tables["rong1"].Rows[i]["qr_name"].ToString())+"”的名字相冲突！请您注意，不要使用已存在分店名的一部分名称，来给命名新分店。这样可能会产生错误！');history.go(-1);</script>");
 							conn.Close();
 							Response.End();
 						}
@@ -274,12 +274,12 @@ namespace solneren.admin2006
 					string []bp1={TextBox1.Text};
 					string []bp2={"qr_name"};
 					db.AddRow(bp2,bp1,"store_tab","id");
-					Response.Write("<script language='javascript'> window.alert('新分店名为：“"+TextBox1.Text+"”添加完成！');</script>");
+					Response.Write("<script language='javascript'> window.alert('新分店名为：“"+HttpUtility.JavaScriptStringEncode(TextBox1.Text)+"”添加完成！');</script>");
 					store_lei();
 				}
 				else
 				{
-					Response.Write("<script language='javascript'>alert('与已经存在分店名为“"+reader.GetValue(1).ToString()+"”的名字相冲突！请您注意，不要使用已存在分店名的一部分名称，来给命名新分店。这样可能会产生错误！');history.go(-1);</script>");
+					Response.Write("<script language='javascript'>alert('与已经存在分店名为“"+HttpUtility.JavaScriptStringEncode(reader.GetValue(1).ToString())+"”的名字相冲突！请您注意，不要使用已存在分店名的一部分名称，来给命名新分店。这样可能会产生错误！');history.go(-1);</script>");
 					reader.Close();
 				}
 				conn.Close();

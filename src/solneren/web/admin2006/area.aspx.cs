@@ -262,8 +262,8 @@ namespace solneren.admin2006
 			myDataAdapter.Fill(myDS);//读出数据
 			
 			this.lbTotalPage.Text=Convert.ToString(over_pages);//显示总页数
-			this.hlkFirstPage.NavigateUrl = "?ToPage=1&where_str="+f_where_str.ToString();//首页
-			this.hlkLastPage.NavigateUrl = "?ToPage="+over_pages.ToString()+"&where_str="+f_where_str.ToString();//尾页
+			this.hlkFirstPage.NavigateUrl = "?ToPage=1&where_str="+HttpUtility.UrlEncode(f_where_str);//首页
+			this.hlkLastPage.NavigateUrl = "?ToPage="+over_pages.ToString()+"&where_str="+HttpUtility.UrlEncode(f_where_str);//尾页
 			lbCurrentPage.Text=Convert.ToString(p);//显示当前页数
 			text2=Convert.ToString(p);//2005-11-11输出的当前页码记录
 			if (p<=1)
@@ -274,7 +274,7 @@ namespace solneren.admin2006
 			else
 			{
 				this.hlkPrevPage.Enabled = true;//是否可操作
-				this.hlkPrevPage.NavigateUrl = "?ToPage="+(ToPage-1).ToString()+"&where_str="+f_where_str.ToString();//上一页
+				this.hlkPrevPage.NavigateUrl = "?ToPage="+(ToPage-1).ToString()+"&where_str="+HttpUtility.UrlEncode(f_where_str);//上一页
 			}
 			if (p>=over_pages)
 			{
@@ -284,7 +284,7 @@ namespace solneren.admin2006
 			else
 			{
 				this.hlkNextPage.Enabled = true;//是否可操作
-				this.hlkNextPage.NavigateUrl = "?ToPage="+(ToPage+1).ToString()+"&where_str="+f_where_str.ToString();//下一页
+				this.hlkNextPage.NavigateUrl = "?ToPage="+(ToPage+1).ToString()+"&where_str="+HttpUtility.UrlEncode(f_where_str);//下一页
 			}
 			
 			//显示城市列表
@@ -429,7 +429,7 @@ namespace solneren.admin2006
 					if(db.AddRow(Rows1Rs,RowsRs,"add_tab","id"))
 					{
 
-						Response.Write("<script language='javascript'> window.alert('新分店名为：“"+TextBox2.Text+"”添加完成！');</script>");
+						Response.Write("<script language='javascript'> window.alert('新分店名为：“"+HttpUtility.JavaScriptStringEncode(TextBox2.Text)+"”添加完成！');</script>");
 						Bind_rptList(1,"所有城市");//刷新页面重新读取数据
 					}
 				}
@@ -438,9 +438,10 @@ namespace solneren.admin2006
 		}
 
 
+		//写在 onclick="..." 里：城市名先按 JavaScript 字符串编码，再按 HTML 属性编码
 		public string delete_id (string idStr,string add_city)
 		{
-			return "gogo3('"+idStr+"','"+text1+"','"+text2+"','"+add_city+"');";
+			return "gogo3('"+idStr+"','"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(text1))+"','"+text2+"','"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(add_city))+"');";
 		}
 	}
 }
