@@ -36,13 +36,15 @@ public class StoresTests : IClassFixture<Site>
 
     // The check box just before the text.
     static string Box(string html, string text) =>
-        Regex.Match(html, "type=\"checkbox\" name=\"([^\"]+)\" />(?:</td><td>)?" + text).Groups[1].Value;
+        Regex.Match(html, "type=\"checkbox\" name=\"([^\"]+)\" (?:checked=\"checked\" )?/>(?:</td><td>)?" + text).Groups[1].Value;
 
     [Fact]
     public void StoreIsAddedAndTheSixthIsRefused()
     {
         var admin = AdminWithStore("一号店");
-        foreach (var name in new[] { "二号店", "三号店", "四号店", "五号店" }) AddStore(admin, name);
+        foreach (var name in new[] { "二号店", "三号店", "Joe's" }) AddStore(admin, name);
+        Assert.Contains("新分店名为：“Joe\\u0027s”添加完成", admin.Html);
+        AddStore(admin, "五号店");
         Assert.Contains("五号店", admin.Html);
         AddStore(admin, "六号店");
         Assert.Contains("分店数量以达到上限", admin.Html);
@@ -90,17 +92,25 @@ public class StoresTests : IClassFixture<Site>
         Assert.DoesNotContain("东街", admin.Html);
         admin.Get($"admin2006/area.aspx?delete_id={city}&add_city=泉州&where_str=所有城市&ToPage=1");
         Assert.Equal("", site.Sql("select id from add_tab where add_city='泉州';"));
+
+        admin.Click("Button2", new() { ["TextBox2"] = "Xi'an" });
+        Assert.Contains("新分店名为：“Xi\\u0027an”添加完成", admin.Html);
+        admin.PostBack("DropDownList1", fields: new() { ["DropDownList1"] = "Xi'an" });
+        admin.Click("Button1", new() { ["TextBox1"] = "Road 1" });
+        Assert.Matches($"gogo3\\('{site.Sql("select id from add_tab where add_road='Road 1';")}','Xi\\\\u0027an','\\d+','Xi\\\\u0027an'\\);", admin.Html);
+        site.Sql("delete from add_tab where add_city='Xi''an';");
     }
 
     [Fact]
     public void StoreMenuIsTickedAndThePublicMenuOffersOnlyTickedDishes()
     {
-        site.Sql("insert into veg_tab (veg_name,veg_price,veg_lei,store_names) values ('炒饭甲',8,'快餐',''),('炒饭乙',9,'快餐','');");
+        site.Sql("insert into veg_tab (veg_name,veg_price,veg_lei,store_names) values ('炒饭甲',8,'快餐',''),('炒饭乙',9,'快餐',''),('炒饭丙',9,'快餐','新菜单店|');");
         var admin = AdminWithStore("菜单店");
         admin.Get("admin2006/store_menu.aspx");
-        admin.Click("Button1", new() { [Box(admin.Html, "炒饭甲")] = "on", ["DropDownList2"] = "菜单店" });
+        admin.Click("Button1", new() { [Box(admin.Html, "炒饭甲")] = "on", [Box(admin.Html, "炒饭丙")] = null, ["DropDownList2"] = "菜单店" });
         Assert.Contains("菜单已更新完成", admin.Html);
         Assert.Equal("菜单店|", site.Sql("select store_names from veg_tab where veg_name='炒饭甲';"));
+        Assert.Equal("新菜单店|", site.Sql("select store_names from veg_tab where veg_name='炒饭丙';"));
 
         site.Sql("update users_tab set store_name='菜单店' where username='member';");
         string home = PublicSiteTests.MemberLogin(site).Get("index.aspx");
@@ -113,7 +123,8 @@ public class StoresTests : IClassFixture<Site>
     {
         var admin = AdminWithStore("旧名店");
         site.Sql("update users_tab set store_name='旧名店' where username='member';" +
-            "insert into order_tab (userid,ord_num,ord_state,shop_id,veg_price,ord_time) values ('member','20261210001',1,'旧名店',20,datetime('now'));");
+            "insert into order_tab (userid,ord_num,ord_state,shop_id,veg_price,ord_time) values ('member','20261210001',1,'旧名店',20,datetime('now'));" +
+            "insert into veg_tab (veg_name,veg_price,veg_lei,store_names) values ('改名饭',8,'快餐','城旧名店|旧名店|城新名店|');");
         admin.Get("admin2006/store_edit.aspx");
         admin.PostBack(Link(admin.Html, "旧名店", "编辑"));
         admin.PostBack(Link(admin.Html, "旧名店", "更新"), fields: new() { [Inputs(admin.Html, "旧名店")[0]] = "新名店" });
@@ -121,7 +132,10 @@ public class StoresTests : IClassFixture<Site>
         var member = PublicSiteTests.MemberLogin(site);
         Assert.Contains("新名店", member.Get("user_index.aspx?action=edit"));
         Assert.Contains("新名店", Row(member.Get("user_index.aspx?action=edit_order"), "20261210001"));
-        site.Sql("delete from order_tab; update users_tab set store_name='' where username='member';");
+        Assert.Equal("城旧名店|新名店|城新名店|", site.Sql("select store_names from veg_tab where veg_name='改名饭';"));
+        admin.PostBack(Link(admin.Html, "新名店", "删除"));
+        Assert.Equal("城旧名店|城新名店|", site.Sql("select store_names from veg_tab where veg_name='改名饭';"));
+        site.Sql("delete from order_tab; delete from veg_tab where veg_name='改名饭'; update users_tab set store_name='' where username='member';");
     }
 
     [Fact]
@@ -191,6 +205,7 @@ public class StoresTests : IClassFixture<Site>
         Assert.Matches("88.*66", Row(admin.Html, "member"));
         site.Sql("insert into user_group (userid,user_name) values ('member','小明');");
         Assert.Matches("(?s)88.*66.*小明", admin.Get("admin2006/userIfo.aspx?userid=member"));
+        Assert.DoesNotContain("小明", site.Browser().Get("admin2006/userIfo.aspx?userid=member"));
         var box = Regex.Replace(PublicSiteTests.MemberLogin(site).Get("index.aspx"), "<[^>]*>", "");
         Assert.Contains("餐币余额: 88", box);
         Assert.Contains("积分: 66", box);
