@@ -76,6 +76,7 @@ public class OrderDeskTests : IClassFixture<Site>
         Assert.Matches("小红</td><td>可乐</td><td>10<", admin.Get("admin2006/allOrder.aspx?ord_num=7003"));
         site.Sql("update order_tab set user_name='王<二>', veg_name='A&B' where ord_num='7003' and user_name='小红';");
         Assert.Contains("王&lt;二&gt;：</td><td align='left' valign='top'>A&amp;B、", admin.Get("admin2006/printorder.aspx?username=member&order_num=7003&action_str=1"));
+        Assert.Contains("<tr><td>王&lt;二&gt;</td>", admin.Get("admin2006/allOrder.aspx?ord_num=7003"));
     }
 
     [Fact]

@@ -203,8 +203,8 @@ public class StoresTests : IClassFixture<Site>
         var boxes = Inputs(admin.Html, "member");
         admin.PostBack(Link(admin.Html, "member", "更新"), fields: new() { [boxes[0]] = "88", [boxes[1]] = "66" });
         Assert.Matches("88.*66", Row(admin.Html, "member"));
-        site.Sql("insert into user_group (userid,user_name) values ('member','小明');");
-        Assert.Matches("(?s)88.*66.*小明", admin.Get("admin2006/userIfo.aspx?userid=member"));
+        site.Sql("insert into user_group (userid,user_name) values ('member','小明'), ('member','王<二>');");
+        Assert.Matches("(?s)88.*66.*小明.*王&lt;二&gt;<br", admin.Get("admin2006/userIfo.aspx?userid=member"));
         Assert.DoesNotContain("小明", site.Browser().Get("admin2006/userIfo.aspx?userid=member"));
         var box = Regex.Replace(PublicSiteTests.MemberLogin(site).Get("index.aspx"), "<[^>]*>", "");
         Assert.Contains("餐币余额: 88", box);

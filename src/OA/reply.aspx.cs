@@ -88,7 +88,7 @@ namespace solneren
 			myConnection.Open();
 			OleDbCommand myCommand = new OleDbCommand("Update Content Set IsReplyed = true,ReplyTime = @ReplyTime,ReplyContent = @ReplyContent Where ID = @MessageID",myConnection);
 			myCommand.Parameters.Add(new OleDbParameter("@ReplyTime",OleDbType.Date,8));
-			myCommand.Parameters["@ReplyTime"].Value =  DateTime.Now.ToLongTimeString();
+			myCommand.Parameters["@ReplyTime"].Value =  DateTime.Now;
 			myCommand.Parameters.Add(new OleDbParameter("@ReplyContent",OleDbType.LongVarChar));
 			myCommand.Parameters["@ReplyContent"].Value = txtContent.Text;
 			myCommand.Parameters.Add(new OleDbParameter("@MessageID",OleDbType.BigInt));

@@ -18,7 +18,7 @@
 <tr><td>订餐者</td><td>菜名</td><td>价格</td></tr>
 <asp:Repeater id="Repeater1" runat="server">
 <ItemTemplate>
-<tr><td><%# DataBinder.Eval(Container.DataItem,"user_name") %></td><td><%# DataBinder.Eval(Container.DataItem,"veg_name") %></td><td><%# DataBinder.Eval(Container.DataItem,"veg_price") %></td></tr>
+<tr><td><%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"user_name").ToString()) %></td><td><%# DataBinder.Eval(Container.DataItem,"veg_name") %></td><td><%# DataBinder.Eval(Container.DataItem,"veg_price") %></td></tr>
 </ItemTemplate>
 </asp:Repeater>
 </table>

@@ -18,7 +18,7 @@
 </asp:Repeater>
 <p>就餐人:</p>
 <asp:Repeater id="Repeater2" runat="server">
-<ItemTemplate><%# DataBinder.Eval(Container.DataItem,"user_name") %><br /></ItemTemplate>
+<ItemTemplate><%# Server.HtmlEncode(DataBinder.Eval(Container.DataItem,"user_name").ToString()) %><br /></ItemTemplate>
 </asp:Repeater>
 </form>
 </body>
