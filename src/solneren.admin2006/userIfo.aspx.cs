@@ -34,23 +34,6 @@ namespace solneren.admin2006
 				Response.Write("<script language='javascript'> window.alert('对不起！您的权限不够，只能管理订单！');history.back();</script>");
 				Response.End();
 			}
-			//*****************管理权限********************
-			string limit_num="no";
-			if (limit_num!="no")
-			{
-				if(Request.Cookies["admin_manage"] == null || Request.Cookies["admin_manage"].Value == "no")
-				{
-					Response.Write("<script language='javascript'>alert('您还没有登陆,请先登陆！');window.location.href='./login.aspx';</script>");
-					Response.End();
-				}
-
-				string temp1=Request.Cookies["admin_manage"].Value;
-				if (temp1.IndexOf(limit_num, 0)<0)
-				{
-					Response.Write("<script language='javascript'> window.alert('对不起！您的权限不够，请与管理员联系！');history.back();</script>");
-					Response.End();
-				}
-			}
 			//*****************店长辖下权限********************
 			string limit_lei="待分配";
 			if (limit_lei!="no")
