@@ -116,7 +116,7 @@ namespace solneren
         else 
         {
             if (i%2== 0)
-                ((System.Web.UI.WebControls.RepeaterItem)e.Item).Controls.Add(new LiteralControl("</tr><tr>"));
+                e.Item.Controls.Add(new LiteralControl("</tr><tr>"));
             i++;
         }
     } 

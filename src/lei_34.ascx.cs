@@ -79,7 +79,7 @@ namespace solneren
         else 
         {
             if (i%4== 0)
-                ((System.Web.UI.WebControls.RepeaterItem)e.Item).Controls.Add(new LiteralControl("</tr><tr><td colspan='4'>&nbsp;</td></tr><tr>"));
+                e.Item.Controls.Add(new LiteralControl("</tr><tr><td colspan='4'>&nbsp;</td></tr><tr>"));
             i++;
         }
     } 

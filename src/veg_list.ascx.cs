@@ -130,7 +130,7 @@ namespace solneren
 			else
 			{
 				if (i%4==0)
-					(e.Item).Controls.Add(new LiteralControl("</tr><tr><td colspan='4'>&nbsp;</td></tr><tr>"));
+					e.Item.Controls.Add(new LiteralControl("</tr><tr><td colspan='4'>&nbsp;</td></tr><tr>"));
 				i++;
 			}
 		}

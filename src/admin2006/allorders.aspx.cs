@@ -274,7 +274,7 @@ namespace solneren.admin2006
 			{
 				//原状态或现状态为完成时，要修改用户余额
 				//得到现有状态
-				string temp_001_z=((DropDownList)(((TableRow)e.Item).Cells[7].FindControl("DropDownList3"))).SelectedItem.Value;
+				string temp_001_z=((DropDownList)(e.Item.Cells[7].FindControl("DropDownList3"))).SelectedItem.Value;
 
 				//将现有状态数字转换为字符串，与原现状态判别
 				string temp_001=rong_fun3(temp_001_z);
@@ -313,10 +313,10 @@ namespace solneren.admin2006
 
 
 			//当选中值不为空时才执行下面的条件
-			if(((DropDownList)(((TableRow)e.Item).Cells[6].FindControl("DropDownList4"))).SelectedItem.Value!="")
+			if(((DropDownList)(e.Item.Cells[6].FindControl("DropDownList4"))).SelectedItem.Value!="")
 			{
-				add0=add0+"sender_name='"+((DropDownList)(((TableRow)e.Item).Cells[6].FindControl("DropDownList4"))).SelectedItem.Value.Replace("'","''")+"'";
-				add0=add0+",ord_state="+rong_fun3(((DropDownList)(((TableRow)e.Item).Cells[7].FindControl("DropDownList3"))).SelectedItem.Value).Replace("'","''");
+				add0=add0+"sender_name='"+((DropDownList)(e.Item.Cells[6].FindControl("DropDownList4"))).SelectedItem.Value.Replace("'","''")+"'";
+				add0=add0+",ord_state="+rong_fun3(((DropDownList)(e.Item.Cells[7].FindControl("DropDownList3"))).SelectedItem.Value).Replace("'","''");
 				all0="update order_tab set "+add0+
 					" where id="+DataGrid1.DataKeys[e.Item.ItemIndex].ToString();//配送员、状态写入数据库	
 				//执行这个sql语句
@@ -339,7 +339,7 @@ namespace solneren.admin2006
 		private void DataGrid1_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			Response.Write("<script language='javascript'>alert('订单号为“"+
-				((HyperLink)(((TableRow)e.Item).Cells[0].FindControl("HyperLink1"))).Text+				
+				((HyperLink)(e.Item.Cells[0].FindControl("HyperLink1"))).Text+				
 				"”已被删除！')</script>");
 
 
@@ -349,7 +349,7 @@ namespace solneren.admin2006
 
 			//修改用户余额
 			strSql="select cb_pay,userid from order_tab where ord_num='"+
-				((HyperLink)(((TableRow)e.Item).Cells[0].FindControl("HyperLink1"))).Text.Replace("'","''")+
+				((HyperLink)(e.Item.Cells[0].FindControl("HyperLink1"))).Text.Replace("'","''")+
 				"' and ord_state<>3 and ord_state>0 and pay_lei='餐币收费'";										
 
 			OleDbCommand sqlUpdateCommand = new OleDbCommand(strSql, cn);
@@ -371,7 +371,7 @@ namespace solneren.admin2006
 			//删除当前记录
 			strSql="delete from order_tab "+
 				" where ord_num='"+
-				((HyperLink)(((TableRow)e.Item).Cells[0].FindControl("HyperLink1"))).Text.Replace("'","''")+"'";
+				((HyperLink)(e.Item.Cells[0].FindControl("HyperLink1"))).Text.Replace("'","''")+"'";
 
 			OleDbCommand mydel = new OleDbCommand(strSql, cn);
 			try

@@ -98,7 +98,7 @@ namespace solneren.admin2006
 				OleDbConnection myconn=db.CreateConnection();
 				myconn.Open();
 				String cb_str;
-				cb_str="select cb_pay,userid from order_tab where ord_num=? and ord_state<>"+3+" and ord_state>0 and pay_lei='餐币收费'";
+				cb_str="select cb_pay,userid from order_tab where ord_num=? and ord_state<>3 and ord_state>0 and pay_lei='餐币收费'";
 				OleDbCommand myconncb=new OleDbCommand(cb_str,myconn);
 				myconncb.Parameters.AddWithValue("?",Request.QueryString["ord_num"].ToString());
 				OleDbDataReader myconndibiao_1;

@@ -120,7 +120,7 @@ namespace solneren.admin2006
 
 		private void DataGrid1_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			DataGrid1.EditItemIndex = ((int)(e.Item.ItemIndex));
+			DataGrid1.EditItemIndex = e.Item.ItemIndex;
 			string str_select="select top "+check_lei.store_num.ToString()+" * from store_tab " ;
 
 			OleDbConnection MyConnection=db.CreateConnection();
@@ -165,7 +165,7 @@ namespace solneren.admin2006
 			string str_limit="";
 			string str_del="";
 
-			string stra=((TextBox)((TableRow)e.Item).Cells[1].Controls[0]).Text;
+			string stra=((TextBox)e.Item.Cells[1].Controls[0]).Text;
 
 			OleDbConnection MyConnection=db.CreateConnection();
 			MyConnection.Open();
@@ -354,10 +354,10 @@ namespace solneren.admin2006
 
 		private void DataGrid1_ItemCreated(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
 		{
-			if (((ListItemType)e.Item.ItemType == ListItemType.AlternatingItem) 
-				|| ((ListItemType)e.Item.ItemType == ListItemType.Item) 
-				|| ((ListItemType)e.Item.ItemType == ListItemType.EditItem)
-				|| ((ListItemType)e.Item.ItemType == ListItemType.SelectedItem))
+			if ((e.Item.ItemType == ListItemType.AlternatingItem) 
+				|| (e.Item.ItemType == ListItemType.Item) 
+				|| (e.Item.ItemType == ListItemType.EditItem)
+				|| (e.Item.ItemType == ListItemType.SelectedItem))
 			{
 				TableCell cell = e.Item.Cells[e.Item.Cells.Count-1];
 				LinkButton pB = (LinkButton) cell.Controls[0];   
