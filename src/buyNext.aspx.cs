@@ -448,14 +448,14 @@ namespace solneren
 			
 			db2.AddRow2(order_colum,order_values,"order_tab","id");//在检索前将订单入库，获取唯一的订单号
 
-			string cupboards="select * from order_temp where userid=?";
-			OleDbCommand temp_command=new OleDbCommand(cupboards,access_con);
+			string str_sql="select * from order_temp where userid=?";
+			OleDbCommand temp_command=new OleDbCommand(str_sql,access_con);
 			temp_command.Parameters.AddWithValue("@userid",username);
 			OleDbDataAdapter my_adapter=new OleDbDataAdapter(temp_command);
 			DataSet my_dataset=new DataSet();
 			my_adapter.Fill(my_dataset,"order_temp");
-			cupboards="select * from order_tab ";
-			OleDbDataAdapter my_adapter2=new OleDbDataAdapter(cupboards,access_con);
+			str_sql="select * from order_tab ";
+			OleDbDataAdapter my_adapter2=new OleDbDataAdapter(str_sql,access_con);
 			OleDbCommandBuilder builder=new OleDbCommandBuilder(my_adapter2);//得到数据库中结果集手段
 			my_adapter2.Fill(my_dataset,"order_tab");
 			

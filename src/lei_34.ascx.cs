@@ -43,8 +43,8 @@ namespace solneren
         {
             Byte[] temp_bytes;
                 temp_bytes=System.Text.Encoding.GetEncoding(936).GetBytes(temp_str);
-            int index=temp_bytes.Length;
-            if(index>temp_len)
+            int temp_count=temp_bytes.Length;
+            if(temp_count>temp_len)
                 temp_str=temp_str.Substring(0,Convert.ToInt32(temp_len/2-1));
             return temp_str;
         }

@@ -35,14 +35,14 @@ namespace solneren
 		public string temp_fun1(string temp_str,int temp_len)
 		{
 			byte[] byteArray = System.Text.Encoding.GetEncoding(936).GetBytes(temp_str);
-			int num = byteArray.Length;
-			if (num > temp_len)
+			int temp_wzlen = byteArray.Length;
+			if (temp_wzlen > temp_len)
 			    temp_str=temp_str.Substring(0,System.Convert.ToInt32(temp_len /2 - 1)) ;
 			byteArray = System.Text.Encoding.GetEncoding(936).GetBytes(temp_str);
-			num = byteArray.Length;
-			if (num < temp_len)
+			temp_wzlen = byteArray.Length;
+			if (temp_wzlen < temp_len)
 			{
-				temp_len = temp_len - num;
+				temp_len = temp_len - temp_wzlen;
 				for(int j=0;j<temp_len;j++)
 					temp_str= temp_str+ ".";
 			}

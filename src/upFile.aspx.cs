@@ -53,11 +53,11 @@ namespace solneren
 				String file_path=fpath.Substring(path_l+1);
 				String currentfilename=getuniquelystring();
 				int iLen = myFile.PostedFile.FileName.LastIndexOf(".") + 1;
-				String rms = myFile.PostedFile.FileName.Substring( iLen, myFile.PostedFile.FileName.Length - iLen );
-				if(rms.ToString() == "gif" || rms.ToString() == "jpg")
+				String fileType = myFile.PostedFile.FileName.Substring( iLen, myFile.PostedFile.FileName.Length - iLen );
+				if(fileType.ToString() == "gif" || fileType.ToString() == "jpg")
 				{
-					myFile.PostedFile.SaveAs(Server.MapPath("pic\\")+currentfilename+"."+rms);
-					TextBox1.Text = "pic/" + currentfilename + "." + rms;
+					myFile.PostedFile.SaveAs(Server.MapPath("pic\\")+currentfilename+"."+fileType);
+					TextBox1.Text = "pic/" + currentfilename + "." + fileType;
 				}
 			}
 		}

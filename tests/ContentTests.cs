@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 namespace solneren.Tests;
 
-// Issue 9: the back office's dishes, news, settings, statistics and database backup, as a new admin uses them.
+// The back office's dishes, news, settings, statistics and database backup, as a new admin uses them.
 public class ContentTests : IClassFixture<Site>
 {
     readonly Site site;

@@ -28,8 +28,8 @@ namespace solneren.admin2006
 		protected System.Web.UI.WebControls.TextBox TextBox2;
 		protected System.Web.UI.WebControls.Button Button2;
 		protected System.Web.UI.WebControls.Button Button1;
-		private string text1;
-		private string text2;
+		private string where_str2;
+		private string pagenum;
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -195,7 +195,7 @@ namespace solneren.admin2006
 
 			string f_where_str;
 			f_where_str=where_str;
-			text1=where_str;
+			where_str2=where_str;
 			int p;
 			p=ToPage;
 
@@ -265,7 +265,7 @@ namespace solneren.admin2006
 			this.hlkFirstPage.NavigateUrl = "?ToPage=1&where_str="+HttpUtility.UrlEncode(f_where_str);//首页
 			this.hlkLastPage.NavigateUrl = "?ToPage="+over_pages.ToString()+"&where_str="+HttpUtility.UrlEncode(f_where_str);//尾页
 			lbCurrentPage.Text=Convert.ToString(p);//显示当前页数
-			text2=Convert.ToString(p);//2005-11-11输出的当前页码记录
+			pagenum=Convert.ToString(p);//2005-11-11输出的当前页码记录
 			if (p<=1)
 			{ 
 				this.hlkPrevPage.Enabled = false;//是否可操作
@@ -383,7 +383,7 @@ namespace solneren.admin2006
 					if(db.AddRow(Rows1Rs,RowsRs,"add_tab","id"))
 					{
 						Response.Write("<script language='javascript'> window.alert('已添加地区！');</script>");
-						Bind_rptList(Convert.ToInt32(text2),DropDownList1.SelectedItem.Text);//刷新页面重新读取数据
+						Bind_rptList(Convert.ToInt32(pagenum),DropDownList1.SelectedItem.Text);//刷新页面重新读取数据
 					}
 				}
 				conn1.Close();
@@ -441,7 +441,7 @@ namespace solneren.admin2006
 		//写在 onclick="..." 里：城市名先按 JavaScript 字符串编码，再按 HTML 属性编码
 		public string delete_id (string idStr,string add_city)
 		{
-			return "gogo3('"+idStr+"','"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(text1))+"','"+text2+"','"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(add_city))+"');";
+			return "gogo3('"+idStr+"','"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(where_str2))+"','"+pagenum+"','"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(add_city))+"');";
 		}
 	}
 }

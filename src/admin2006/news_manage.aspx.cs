@@ -155,7 +155,7 @@ namespace solneren.admin2006
 			string strSQL;
 			string TBName="news_tab";//用来绑定显示数据的表名
 			const String PrimaryKey="ID"; //主键
-			const String Sort="* ";
+			const String Fields="* ";
 	
 			const String OrderField="sort_num desc,ID Desc"; //排序字符串
 			OleDbConnection myconn=db.CreateConnection();
@@ -169,9 +169,9 @@ namespace solneren.admin2006
 			if(ToPage>totalPageCount)
 				CurrentPage=totalPageCount;
 			if(CurrentPage<=1)
-				strSQL="Select Top " + PageSize + " " + Sort + " From " + TBName + lei +search_str + " Order By " + OrderField;
+				strSQL="Select Top " + PageSize + " " + Fields + " From " + TBName + lei +search_str + " Order By " + OrderField;
 			else
-				strSQL="Select Top " + PageSize + " " + Sort + " From " + TBName + " " + lei + " and " + PrimaryKey + " Not In ( Select Top " + PageSize*(CurrentPage-1) + " "+PrimaryKey+" From "+TBName +" "+ lei + " " + search_str + " Order By " + OrderField + " )" +search_str+ " Order By " + OrderField;
+				strSQL="Select Top " + PageSize + " " + Fields + " From " + TBName + " " + lei + " and " + PrimaryKey + " Not In ( Select Top " + PageSize*(CurrentPage-1) + " "+PrimaryKey+" From "+TBName +" "+ lei + " " + search_str + " Order By " + OrderField + " )" +search_str+ " Order By " + OrderField;
 
 			OleDbDataAdapter adapter=new OleDbDataAdapter(strSQL,myconn);
 			DataSet ds = new DataSet();

@@ -64,8 +64,8 @@ namespace solneren.admin2006
 			if(myFile.PostedFile!=null)
 			{
 				string path=myFile.PostedFile.FileName;
-				int is_not=path.LastIndexOf("\\");	
-				string FileName=path.Substring(is_not+1);
+				int path_l=path.LastIndexOf("\\");	
+				string FileName=path.Substring(path_l+1);
 				string filedt=getuniquelystring();
 				int lastspot=(myFile.PostedFile.FileName.LastIndexOf(".")+1);
 				string fileType=myFile.PostedFile.FileName.Substring(lastspot,(myFile.PostedFile.FileName.Length-lastspot));
